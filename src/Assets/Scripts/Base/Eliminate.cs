@@ -1483,7 +1483,7 @@ public class Eliminate : MonoBehaviour
 
             return;
         }
-        GameObject canvas = UITitleManger._Canvas;
+        Transform canvas = UITitleManger._Canvas;
         var redPaper = Instantiate(GameData.gameData.ProgressRedPaperGo, canvas);
         redPaper.GetComponent<ProgressRedPaper>().SetRedPaperInfo(RedPaperUseType.Playing, "xc_hb_video");
     }

@@ -1,0 +1,237 @@
+// Unity 引擎替身：时间、输入、相机、屏幕、网络状态、PlayerPrefs（内存）、Resources、音频、动画、2D 碰撞与射线、场景管理。
+// Stand-in for the rest of UnityEngine that the scripts call.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public static class Time
+    {
+        public static float time { get; internal set; }
+        public static int frameCount { get; internal set; }
+        public static float deltaTime => Host.FrameTime;
+        public static float unscaledDeltaTime => Host.FrameTime;
+    }
+
+    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public struct Touch
+    {
+        public TouchPhase phase;
+        public float deltaTime;
+        public Vector2 position;
+    }
+
+    public static class Input
+    {
+        internal static bool buttonDown, buttonHeld, buttonUp;
+        internal static readonly List<Touch> touches = new List<Touch>();
+        public static Vector3 mousePosition { get; internal set; }
+        public static bool GetMouseButtonDown(int button) => button == 0 && buttonDown;
+        public static bool GetMouseButton(int button) => button == 0 && buttonHeld;
+        public static bool GetMouseButtonUp(int button) => button == 0 && buttonUp;
+        public static int touchCount => touches.Count;
+        public static Touch GetTouch(int index) => touches[index];
+        internal static void EndFrame()
+        {
+            buttonDown = false;
+            if (buttonUp) buttonHeld = buttonUp = false;
+        }
+    }
+
+    public static class Screen
+    {
+        public static int width => 750;
+        public static int height => 1334;
+    }
+
+    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public static class Application
+    {
+        /// <summary>宿主可以设置（example 的 net on|off）</summary>
+        public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
+    }
+
+    public static class Handheld
+    {
+        public static void Vibrate() { }
+    }
+
+    public static class Debug
+    {
+        /// <summary>日志默认不输出；宿主可以接上</summary>
+        public static Action<object> Sink;
+        public static void Log(object message) => Sink?.Invoke(message);
+        public static void LogError(object message) => Sink?.Invoke(message);
+    }
+
+    public static class PlayerPrefs
+    {
+        static readonly Dictionary<string, object> values = new Dictionary<string, object>();
+        public static int GetInt(string key, int defaultValue = 0) => values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
+        public static float GetFloat(string key, float defaultValue = 0f) => values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
+        public static string GetString(string key, string defaultValue = "") => values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
+        public static void SetInt(string key, int value) => values[key] = value;
+        public static void SetFloat(string key, float value) => values[key] = value;
+        public static void SetString(string key, string value) => values[key] = value;
+        public static bool HasKey(string key) => values.ContainsKey(key);
+        public static void DeleteAll() => values.Clear();
+    }
+
+    public class TextAsset : Object
+    {
+        public string text { get; internal set; }
+    }
+    public class Sprite : Object { }
+    public class AudioClip : Object { }
+
+    public static class Resources
+    {
+        static string Folder => Path.Combine(AppContext.BaseDirectory, "Resources");
+
+        public static T Load<T>(string path) where T : Object
+        {
+            if (typeof(T) == typeof(GameObject)) return Host.Prefab(path) as T;
+            if (typeof(T) == typeof(TextAsset))
+            {
+                string file = Directory.Exists(Folder) ? Directory.EnumerateFiles(Folder, "*", SearchOption.AllDirectories)
+                    .FirstOrDefault(f => string.Equals(Path.ChangeExtension(Path.GetRelativePath(Folder, f), null).Replace('\\', '/'), path, StringComparison.OrdinalIgnoreCase)) : null;
+                return file == null ? null : new TextAsset { name = Path.GetFileNameWithoutExtension(file), text = File.ReadAllText(file) } as T;
+            }
+            // 美术与音效：空白占位
+            T placeholder = (T)Activator.CreateInstance(typeof(T), true);
+            placeholder.name = path.Substring(path.LastIndexOf('/') + 1);
+            return placeholder;
+        }
+    }
+
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public bool mute;
+        public bool isPlaying { get; private set; }
+        public void Play() => isPlaying = clip != null && !mute;
+        public void PlayDelayed(float delay) => Play();
+        public void Stop() => isPlaying = false;
+    }
+
+    public class Animator : Behaviour
+    {
+        public string lastTrigger;
+        public void SetTrigger(string name) => lastTrigger = name;
+    }
+
+    public class Camera : Behaviour
+    {
+        public float orthographicSize = 5f;
+        public static Camera main => GameObject.FindGameObjectWithTag("MainCamera")?.GetComponent<Camera>();
+        float UnitsPerPixel => orthographicSize * 2f / Screen.height;
+        public Vector3 ScreenToWorldPoint(Vector3 p) => transform.position + new Vector3((p.x - Screen.width / 2f) * UnitsPerPixel, (p.y - Screen.height / 2f) * UnitsPerPixel, p.z - transform.position.z);
+        public Vector3 WorldToScreenPoint(Vector3 p) => new Vector3((p.x - transform.position.x) / UnitsPerPixel + Screen.width / 2f, (p.y - transform.position.y) / UnitsPerPixel + Screen.height / 2f, p.z - transform.position.z);
+    }
+
+    // ---------------- 2D 物理：只有碰撞体形状与射线；没有重力与接触 ----------------
+    public class Collider2D : Behaviour
+    {
+        public Vector2 offset;
+        public bool isTrigger;
+        internal virtual bool Contains(Vector2 p) => false;
+        internal Vector2 Center
+        {
+            get
+            {
+                Vector3 s = transform.lossyScale;
+                return (Vector2)transform.position + new Vector2(offset.x * s.x, offset.y * s.y);
+            }
+        }
+    }
+
+    public class BoxCollider2D : Collider2D
+    {
+        public Vector2 size = new Vector2(1f, 1f);
+        internal override bool Contains(Vector2 p)
+        {
+            Vector3 s = transform.lossyScale;
+            Vector2 d = p - Center;
+            return Math.Abs(d.x) <= Math.Abs(size.x * s.x) / 2f && Math.Abs(d.y) <= Math.Abs(size.y * s.y) / 2f;
+        }
+    }
+
+    public class CircleCollider2D : Collider2D
+    {
+        public float radius = 0.5f;
+        internal override bool Contains(Vector2 p)
+        {
+            Vector3 s = transform.lossyScale;
+            return Vector2.Distance(p, Center) <= radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y));
+        }
+    }
+
+    public class Rigidbody2D : Component
+    {
+        public Vector2 velocity;
+        public bool simulated = true;
+    }
+
+    public class FixedJoint2D : Behaviour
+    {
+        public Rigidbody2D connectedBody;
+    }
+
+    public class Collision2D
+    {
+        public GameObject gameObject { get; set; }
+        public Transform transform => gameObject.transform;
+    }
+
+    public struct RaycastHit2D
+    {
+        public Collider2D collider { get; internal set; }
+        public Transform transform => collider == null ? null : collider.transform;
+        public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
+    }
+
+    public static class Physics2D
+    {
+        /// <summary>direction 为零时：取包含该点、启用中的 2D 碰撞体（离中心最近的那个）</summary>
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction)
+        {
+            Collider2D best = null;
+            foreach (GameObject g in Host.AllObjects().Where(g => g.activeInHierarchy))
+                foreach (Collider2D c in g.components.OfType<Collider2D>())
+                    if (!c.destroyed && c.enabled && c.Contains(origin) && (best == null || Vector2.Distance(origin, c.Center) < Vector2.Distance(origin, best.Center)))
+                        best = c;
+            return new RaycastHit2D { collider = best };
+        }
+    }
+
+    public class AsyncOperation : YieldInstruction
+    {
+        internal int sceneIndex;
+        public bool allowSceneActivation = true;
+        public bool isDone { get; internal set; }
+        public float progress => isDone ? 1f : 0.9f;
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public struct Scene
+    {
+        public int buildIndex { get; internal set; }
+        public string name { get; internal set; }
+    }
+
+    public static class SceneManager
+    {
+        public static Scene GetActiveScene() => new Scene { buildIndex = Host.activeScene, name = Host.activeScene < 0 ? null : Host.scenes[Host.activeScene].name };
+        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex)
+        {
+            var op = new AsyncOperation { sceneIndex = sceneBuildIndex };
+            Host.pendingLoad = op;
+            return op;
+        }
+        public static AsyncOperation LoadSceneAsync(string sceneName) => LoadSceneAsync(Host.scenes.FindIndex(s => s.name == sceneName));
+    }
+}
