@@ -136,7 +136,11 @@ namespace UnityEngine
     {
         public Vector2 offset;
         public bool isTrigger;
+        internal readonly HashSet<Collider2D> touching = new HashSet<Collider2D>();
         internal virtual bool Contains(Vector2 p) => false;
+        /// <summary>离该点最近的、在本形状内的点</summary>
+        internal virtual Vector2 Closest(Vector2 p) => Center;
+        internal bool Overlaps(Collider2D other) => Contains(other.Closest(Center)) || other.Contains(Closest(other.Center));
         internal Vector2 Center
         {
             get
@@ -156,6 +160,12 @@ namespace UnityEngine
             Vector2 d = p - Center;
             return Math.Abs(d.x) <= Math.Abs(size.x * s.x) / 2f && Math.Abs(d.y) <= Math.Abs(size.y * s.y) / 2f;
         }
+        internal override Vector2 Closest(Vector2 p)
+        {
+            Vector3 s = transform.lossyScale;
+            float hx = Math.Abs(size.x * s.x) / 2f, hy = Math.Abs(size.y * s.y) / 2f;
+            return new Vector2(Mathf.Clamp(p.x, Center.x - hx, Center.x + hx), Mathf.Clamp(p.y, Center.y - hy, Center.y + hy));
+        }
     }
 
     public class CircleCollider2D : Collider2D
@@ -164,7 +174,13 @@ namespace UnityEngine
         internal override bool Contains(Vector2 p)
         {
             Vector3 s = transform.lossyScale;
-            return Vector2.Distance(p, Center) <= radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y));
+            return Vector2.Distance(p, Center) <= radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y)) + 1e-4f;
+        }
+        internal override Vector2 Closest(Vector2 p)
+        {
+            Vector3 s = transform.lossyScale;
+            float r = radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y)), d = Vector2.Distance(p, Center);
+            return d <= r ? p : Center + (p - Center) * (r / d);
         }
     }
 
@@ -203,6 +219,24 @@ namespace UnityEngine
                     if (!c.destroyed && c.enabled && c.Contains(origin) && (best == null || Vector2.Distance(origin, c.Center) < Vector2.Distance(origin, best.Center)))
                         best = c;
             return new RaycastHit2D { collider = best };
+        }
+
+        static IEnumerable<Collider2D> Colliders() => Host.AllObjects().Where(g => g.activeInHierarchy)
+            .SelectMany(g => g.components.OfType<Collider2D>()).Where(c => !c.destroyed && c.enabled);
+
+        /// <summary>每帧：触发器新碰到的碰撞体收到 OnTriggerEnter2D（没有重力与接触，只有重叠）</summary>
+        internal static void ReportTriggers()
+        {
+            List<Collider2D> all = Colliders().ToList();
+            foreach (Collider2D trigger in all.Where(c => c.isTrigger))
+            {
+                trigger.touching.RemoveWhere(c => c.destroyed || !all.Contains(c) || !trigger.Overlaps(c));
+                foreach (Collider2D other in all.Where(c => c != trigger && !trigger.touching.Contains(c) && trigger.Overlaps(c)).ToList())
+                {
+                    trigger.touching.Add(other);
+                    trigger.gameObject.SendMessage("OnTriggerEnter2D", other);
+                }
+            }
         }
     }
 

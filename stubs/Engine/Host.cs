@@ -222,6 +222,7 @@ namespace UnityEngine
                     if (mb.destroyed || !mb.gameObject.activeInHierarchy) break;
                 }
             }
+            Physics2D.ReportTriggers();
             DG.Tweening.DOTween.Advance(FrameTime);
             Input.EndFrame();
             foreach (var entry in destroyQueue.Where(d => d.time <= Time.time).ToList())

@@ -26,6 +26,14 @@ namespace UnityEngine.Events
     }
 }
 
+namespace UnityEngine
+{
+    public class Canvas : Behaviour
+    {
+        public Camera worldCamera;
+    }
+}
+
 namespace UnityEngine.UI
 {
     public class Graphic : Behaviour
@@ -93,10 +101,6 @@ namespace UnityEngine.UI
         public float verticalNormalizedPosition = 1f;
     }
 
-    public class Canvas : Behaviour
-    {
-        public Camera worldCamera;
-    }
 }
 
 namespace UnityEngine.EventSystems

@@ -185,7 +185,7 @@ namespace Scenes
                 GameObject rope = Make(line, "Rope", "Untagged", new Vector3(0, 1.4f));
                 Line ropeLine = rope.AddComponent<Line>();
                 ropeLine.target = colours[0];
-                ropeLine.ropeLockNum = 3;
+                ropeLine.ropeLockNum = 6;
                 GameObject pig = Node(rope.transform, "line_LockPig/LockPig");
                 pig.tag = "Lock";
                 pig.AddComponent<BoxCollider2D>();

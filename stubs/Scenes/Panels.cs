@@ -8,9 +8,8 @@ namespace Scenes
     {
         public static GameObject Task(Transform canvas)
         {
-            GameObject panel = Build.Node(canvas, "TaskPanel");
+            GameObject panel = Build.Add<TaskManager>(canvas, "TaskPanel").gameObject;
             Transform t = panel.transform;
-            Build.Add<TaskManager>(canvas, "TaskPanel");
             Build.Node(t, "BG/TaskToggleGroup/DailyToggle/DailyDot", false);
             Build.Node(t, "BG/TaskToggleGroup/AchToggle/AchieveDot", false);
             Build.Add<ScrollRect>(t, "BG/DailyTask");
@@ -42,9 +41,8 @@ namespace Scenes
 
         public static GameObject Turntable(Transform canvas)
         {
-            GameObject panel = Build.Node(canvas, "TurntablePanel");
+            GameObject panel = Build.Add<TurntableManager>(canvas, "TurntablePanel").gameObject;
             Transform t = panel.transform;
-            Build.Add<TurntableManager>(canvas, "TurntablePanel");
             for (int i = 1; i <= 3; i++)
             {
                 Transform item = Build.Node(t, "Center/Down/Content/Scroll View/Viewport/Content/Item" + i).transform;
@@ -71,23 +69,30 @@ namespace Scenes
 
         public static GameObject DailyReward(Transform canvas)
         {
-            GameObject panel = Build.Node(canvas, "DailyRewardPanel");
+            GameObject panel = Build.Add<DailyRewardManager>(canvas, "DailyRewardPanel").gameObject;
             Transform t = panel.transform;
-            Build.Add<DailyRewardManager>(canvas, "DailyRewardPanel");
             Build.Add<ScrollRect>(t, "BG/Scroll View");
             Build.Btn(t, "BG/Go/VideoBtn");
             Build.Label(t, "BG/Go/VideoBtn/BG/AdvRemainTe");
             Bar(t, "BG/TakeInfo/LevelSlider");
             Build.Label(t, "BG/TakeInfo/LevelSlider/Fill Area/LevelTe");
             Build.Label(t, "BG/TakeInfo/ShowMoneyTe");
-            Build.Node(t, "BG/Scroll View/Viewport/Content");
+            for (int i = 1; i <= 3; i++)
+            {
+                Transform item = Build.Node(t, "BG/Scroll View/Viewport/Content/Item" + i).transform;
+                item.gameObject.AddComponent<VideoRewardItem>().id = i;
+                Build.Add<Slider>(item, "ProgressSlider");
+                Build.Label(item, "ProgressTe");
+            }
             return Close(panel);
         }
 
         public static GameObject Wallet(Transform canvas)
         {
-            GameObject panel = Build.Node(canvas, "MyWalletPanel");
-            Build.Add<WalletManager>(canvas, "MyWalletPanel");
+            GameObject panel = Build.Add<WalletManager>(canvas, "MyWalletPanel").gameObject;
+            Build.Label(panel.transform, "BG/CashTe");
+            Build.Label(panel.transform, "BG/TixianTimesTe");
+            Build.Btn(panel.transform, "BG/TixianBtn");
             return Close(panel);
         }
 

@@ -1,5 +1,6 @@
 // Stand-in for Unity's scene file of SelectScene: the manager and its level buttons named by level number.
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Scenes
 {

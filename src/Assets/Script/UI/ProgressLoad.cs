@@ -19,6 +19,7 @@ public class ProgressLoad : MonoBehaviour {
     // Use this for initialization
     void Start () {
 		
+        GameManager.gameManager.WeChatAnonymousLogin();
         StartCoroutine (AsyncLoadingScene());
 		
 	}
