@@ -24,4 +24,13 @@ public abstract class GameTest
     }
 
     protected static string TextAt(string path) => Active(path)?.GetComponent<Text>().text;
+
+    /// <summary>从开始界面点开始按钮，进入游戏场景的第 level 关</summary>
+    protected static void StartGame(int level = 1)
+    {
+        Host.Wait(3);
+        GameData.gameData.CurrentLevel = level;
+        Host.Click("UI/Canvas/StartBtn");
+        Host.Wait(0.5f);
+    }
 }

@@ -314,8 +314,8 @@ namespace UnityEngine
             Frame();
         }
 
-        /// <summary>在世界坐标处按住不动若干秒，然后松开</summary>
-        public static void Hold(float x, float y, float seconds)
+        /// <summary>在世界坐标处按住不动若干秒，然后松开（whileHeld 在松开前调用，可查看按住时的画面）</summary>
+        public static void Hold(float x, float y, float seconds, Action whileHeld = null)
         {
             Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(x, y));
             Input.touches.Clear();
@@ -326,6 +326,7 @@ namespace UnityEngine
                 Input.touches[0] = new Touch { phase = TouchPhase.Stationary, deltaTime = FrameTime, position = Input.mousePosition };
                 Frame();
             }
+            whileHeld?.Invoke();
             Input.touches[0] = new Touch { phase = TouchPhase.Ended, deltaTime = FrameTime, position = Input.mousePosition };
             Frame();
             Input.touches.Clear();

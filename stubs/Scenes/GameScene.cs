@@ -102,8 +102,9 @@ namespace Scenes
             GameObject treasure = Add<TreasureManager>(c, "TreasurePanel").gameObject;
             Transform t = treasure.transform;
             GameObject bg = Node(t, "BG"), reward = Node(t, "Reward");
+            // inspector (persistent) listeners: no script hides BG, shows Reward or closes the panel
             Btn(t, "BG/OpenBtn").onClick.AddListener(() => { bg.SetActive(false); reward.SetActive(true); });
-            Btn(t, "Reward/ReceiveBtn").onClick.AddListener(() => treasure.SetActive(false));
+            Btn(t, "Reward/ReceiveBtn").onClick.AddListener(() => { reward.SetActive(false); treasure.SetActive(false); });
             Add<Image>(t, "Reward/Reward1/OutLine/Logo");
             Label(t, "Reward/Reward1/Reward1Te");
             reward.SetActive(false);
@@ -117,7 +118,7 @@ namespace Scenes
             }
             Btn(s, "BG/ExitBtn");
             Btn(s, "BG/CloseBtn");
-            Btn(s, "BG/PlayAgainBtn").onClick.AddListener(() => setting.SetActive(false));
+            Btn(s, "BG/PlayAgainBtn").onClick.AddListener(() => setting.SetActive(false)); // inspector: OnClickRestartBtn leaves the panel open
             setting.SetActive(false);
 
             Transform guide = Add<Image>(c, "GuidePanel").transform;

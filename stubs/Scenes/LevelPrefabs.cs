@@ -121,6 +121,7 @@ namespace Scenes
             BornBall born = level.AddComponent<BornBall>();
             born.ballTypeInScene = colours;
             born.ballTypeProportion = new[] { 0.34f, 0.33f, 0.34f };
+            born.totalBallNum = 6;
             LevelTarget target = level.AddComponent<LevelTarget>();
             target.stepsNum = 20;
             Target[][] targets = { new[] { Target.Egg, colours[1] }, new[] { colours[0], colours[1] }, new[] { Target.IceBlock, colours[0] },

@@ -34,7 +34,11 @@ namespace Scenes
             Scenes.Build.Add<Image>(signIn, "Mask/BG/SignInBtn/BG/Video");
             Scenes.Build.Add<Image>(signIn, "Mask/BG/SignInBtn/BG/Tips");
             signIn.gameObject.SetActive(false);
-            Scenes.Build.Node(c, "PiggyBank", false);
+            Transform pig = Scenes.Build.Add<PiggyBankManager>(c, "PiggyBank").transform;
+            Scenes.Build.Label(pig, "BG/SaveTe");
+            Scenes.Build.Btn(pig, "BG/ReceiveBtn");
+            Scenes.Build.Btn(pig, "CloseBtn");
+            pig.gameObject.SetActive(false);
             LoadingScene.MainCamera();
         }
     }

@@ -50,11 +50,31 @@ public class LevelManger : MonoBehaviour
         GameManager.gameManager.IsWin = false;
         GameManager.gameManager.LastClickBall = false;
         GameManager.gameManager.LastClickBooster = false;
-        //生成小球（重新开始同一关时由重新开始按钮生成）
+        //生成小球，开局关卡信息界面展示后结束（重新开始同一关时由重新开始按钮生成，也不显示开局界面）
         if (currentLevel != lastLevel)
         {
             level.GetComponent<BornBall>().StartBornBall();
+            Invoke("LevelInfoOver", 2f);
         }
         lastLevel = currentLevel;
+    }
+
+    /// <summary>
+    /// 开局关卡信息界面结束（Unity中由界面动画完成）：隐藏界面，前四关播放引导，其余关卡允许点击
+    /// </summary>
+    void LevelInfoOver()
+    {
+        transform.Find("Canvas/LevelInfoPanel").gameObject.SetActive(false);
+        int currentLevel = GameData.gameData.CurrentLevel;
+        if (currentLevel <= 4)
+        {
+            GuideManager guide = transform.Find("Canvas/GuidePanel").GetComponent<GuideManager>();
+            guide.gameObject.SetActive(true);
+            guide.PlayeAnimation(currentLevel - 1);
+        }
+        else
+        {
+            GameManager.gameManager.CanClickBall = true;
+        }
     }
 }

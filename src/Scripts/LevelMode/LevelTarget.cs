@@ -152,27 +152,20 @@ public class LevelTarget : MonoBehaviour
     void LevelOver()
     {
         GameManager.gameManager.GameOver = true;
-        GameManager.gameManager.LastClickBall = false;
-        GameManager.gameManager.LastClickBooster = false;
+        GameManager.gameManager.IsWin = InquireTarget();
         UITitleManger._StopClick.SetActive(true);
-        bool isWin = InquireTarget();
-        if (isWin)
-        {
-            GameManager.gameManager.IsWin = true;
-        }
         //有红包打开时，由红包关闭时判定
         if (GameManager.gameManager.ExistRedPaperNum > 0)
         {
             return;
         }
-        if (isWin)
+        if (GameManager.gameManager.IsWin)
         {
             titleManger.GameIsWin();
             eliminate.StartCoroutine(eliminate.ClearPropsBall());
         }
         else
         {
-            GameManager.gameManager.IsWin = false;
             titleManger.GameFail();
             UITitleManger._GameFailPanel.SetActive(true);
         }

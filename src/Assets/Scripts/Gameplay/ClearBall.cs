@@ -75,6 +75,16 @@ public class ClearBall : MonoBehaviour
             }
             yield return new WaitForSeconds(1f);
             ball.Clear();
+            //胜利动画结束：每五关未领过的宝箱，否则胜利界面
+            GameObject.FindGameObjectWithTag("UI").GetComponent<Eliminate>().WinPanel.SetActive(false);
+            if (GameData.gameData.CurrentLevel % 5 == 0 && PlayerPrefs.GetInt("FiveReward", 0) != GameData.gameData.CurrentLevel)
+            {
+                UITitleManger._TreasurePanel.SetActive(true);
+            }
+            else
+            {
+                UITitleManger._GameWinPanel.SetActive(true);
+            }
             gameObject.SetActive(false);
         }
     }
