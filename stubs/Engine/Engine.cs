@@ -10,7 +10,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float time { get; internal set; }
-        public static int frameCount { get; internal set; }
         public static float deltaTime => Host.FrameTime;
         public static float unscaledDeltaTime => Host.FrameTime;
     }
@@ -60,10 +59,9 @@ namespace UnityEngine
 
     public static class Debug
     {
-        /// <summary>日志默认不输出；宿主可以接上</summary>
-        public static Action<object> Sink;
-        public static void Log(object message) => Sink?.Invoke(message);
-        public static void LogError(object message) => Sink?.Invoke(message);
+        // 日志不输出，以免混进屏幕列表
+        public static void Log(object message) { }
+        public static void LogError(object message) { }
     }
 
     public static class PlayerPrefs
@@ -110,16 +108,15 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool mute;
-        public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = clip != null && !mute;
-        public void PlayDelayed(float delay) => Play();
-        public void Stop() => isPlaying = false;
+        // 没有声音设备：播放不出声
+        public void Play() { }
+        public void PlayDelayed(float delay) { }
+        public void Stop() { }
     }
 
     public class Animator : Behaviour
     {
-        public string lastTrigger;
-        public void SetTrigger(string name) => lastTrigger = name;
+        public void SetTrigger(string name) { }
     }
 
     public class Camera : Behaviour

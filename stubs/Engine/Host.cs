@@ -181,7 +181,6 @@ namespace UnityEngine
 
         public static void Frame()
         {
-            Time.frameCount++;
             Time.time += FrameTime;
             foreach (Action action in nextFrame.ToList())
             {

@@ -233,7 +233,6 @@ namespace UnityEngine
         public void Invoke(string methodName, float time) => invokes.Add((methodName, Time.time + time, -1f));
         public void InvokeRepeating(string methodName, float time, float repeatRate) => invokes.Add((methodName, Time.time + time, repeatRate));
         public void CancelInvoke() => invokes.Clear();
-        public void CancelInvoke(string methodName) => invokes.RemoveAll(i => i.method == methodName);
 
         public Coroutine StartCoroutine(string methodName, object value = null) => (Coroutine)Call(methodName, value);
         public Coroutine StartCoroutine(IEnumerator routine)
@@ -242,7 +241,5 @@ namespace UnityEngine
             if (Host.Step(c, this)) coroutines.Add(c);
             return c;
         }
-        public void StopCoroutine(Coroutine c) => coroutines.Remove(c);
-        public void StopAllCoroutines() => coroutines.Clear();
     }
 }

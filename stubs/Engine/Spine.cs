@@ -21,27 +21,13 @@ namespace Spine
     public class Skeleton
     {
         public SkeletonData Data { get; } = new SkeletonData();
-        /// <summary>插槽 → 当前附件</summary>
-        public Dictionary<string, string> Attachments { get; } = new Dictionary<string, string>();
-        public void SetAttachment(string slotName, string attachmentName) => Attachments[slotName] = attachmentName;
-    }
-
-    public class TrackEntry
-    {
-        public Animation Animation { get; internal set; }
-        public bool Loop { get; internal set; }
+        // 不做渲染：换附件没有可见的效果
+        public void SetAttachment(string slotName, string attachmentName) { }
     }
 
     public class AnimationState
     {
-        internal Skeleton skeleton;
-        public Dictionary<int, TrackEntry> Tracks { get; } = new Dictionary<int, TrackEntry>();
-        public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
-        {
-            var entry = new TrackEntry { Animation = skeleton.Data.FindAnimation(animationName), Loop = loop };
-            Tracks[trackIndex] = entry;
-            return entry;
-        }
+        public void SetAnimation(int trackIndex, string animationName, bool loop) { }
     }
 }
 
@@ -51,7 +37,7 @@ namespace Spine.Unity
     {
         public Skeleton skeleton = new Skeleton();
         AnimationState stateValue;
-        public AnimationState state => stateValue ??= new AnimationState { skeleton = skeleton };
+        public AnimationState state => stateValue ??= new AnimationState();
         internal override void CopyFrom(Component source, System.Func<object, object> map)
         {
             base.CopyFrom(source, map);

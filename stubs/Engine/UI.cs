@@ -13,7 +13,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveAllListeners() => listeners.Clear();
         public void Invoke() { foreach (UnityAction call in listeners.ToArray()) call(); }
     }
 
@@ -21,7 +20,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) => listeners.Add(call);
-        public void RemoveAllListeners() => listeners.Clear();
         public void Invoke(T0 arg) { foreach (UnityAction<T0> call in listeners.ToArray()) call(arg); }
     }
 }
@@ -85,9 +83,8 @@ namespace UnityEngine.UI
     public class Slider : Selectable
     {
         float valueField;
-        public float minValue;
         public float maxValue = 1f;
-        public float value { get => valueField; set => valueField = Mathf.Clamp(value, minValue, maxValue); }
+        public float value { get => valueField; set => valueField = Mathf.Clamp(value, 0f, maxValue); }
         internal override void CopyFrom(Component source, Func<object, object> map)
         {
             base.CopyFrom(source, map);
