@@ -134,6 +134,20 @@ public class StartSceneTests : GameTest
         Assert.Null(Active(C + "PiggyBank"));
     }
 
+    [Fact]
+    public void SavingsLeftInThePiggyBankGrowByTheNextDaysShare()
+    {
+        string video = C + "DailyRewardPanel/BG/Go/VideoBtn";
+        OpenFromTask("DailyTask", 9);
+        for (int i = 0; i < 20 && GameData.gameData.PiggyBank < 0.2f; i++) Click(video);
+        Assert.Equal(0.2f, GameData.gameData.PiggyBank, 3); // 每天最多存 0.2
+        NextDay();
+        Click(C + "PiggyBank/CloseBtn");
+        OpenFromTask("DailyTask", 9);
+        for (int i = 0; i < 20; i++) Click(video);
+        Assert.Equal(0.4f, GameData.gameData.PiggyBank, 3);
+    }
+
     // ---------------- 4 生成红包 ----------------
     [Fact]
     public void GeneratedPacketOpenedByVideoAddsProgress()
@@ -188,6 +202,21 @@ public class StartSceneTests : GameTest
         Assert.Equal(9, Obj(ach + "Item1").transform.GetSiblingIndex());
         Assert.Null(Active(C + "TaskPanel/BG/TaskToggleGroup/AchToggle/AchieveDot"));
         Assert.Null(Active(C + "Left/TaskBtn/DotTips"));
+    }
+
+    [Fact]
+    public void RedDotShowsWhenACounterIsExactlyAtItsNeed()
+    {
+        NewPlayerSignsIn();
+        Click(C + "Left/TaskBtn");
+        Click(C + "TaskPanel/BG/DailyTask/Mask/Content/Item1/ReceivedBtn");
+        Click(C + "TaskPanel/BG/AchTask/Mask/Content/Item1/ReceivedBtn");
+        Assert.Null(Active(C + "Left/TaskBtn/DotTips"));
+        Click(C + "TaskPanel/BG/DailyTask/Mask/Content/Item9/GoBtn");
+        for (int i = 0; i < 10; i++) Click(C + "DailyRewardPanel/BG/Go/VideoBtn"); // 每日、成就都要看 10 次视频
+        Host.Relaunch(true);
+        Host.Wait(3);
+        Assert.NotNull(Active(C + "Left/TaskBtn/DotTips"));
     }
 
     // ---------------- 6 转盘 ----------------

@@ -355,7 +355,7 @@ public class GameData : MonoBehaviour
         {
             if(PlayerPrefs.GetInt("DailyTaskIsOver" + i,0) == 0)
             {
-                if(PlayerPrefs.GetInt("DailyTask" + i,0) > PlayerPrefs.GetInt("DailyTaskNeedNum" + i))
+                if(PlayerPrefs.GetInt("DailyTask" + i,0) >= PlayerPrefs.GetInt("DailyTaskNeedNum" + i))
                 {
                     PlayerPrefs.SetInt("TaskIsFinish" + i, 1);
                 }
@@ -373,7 +373,7 @@ public class GameData : MonoBehaviour
     {   
         for (int i = 1; i < 11; i++)
         {
-            if (PlayerPrefs.GetInt("AchieveTask" + i, 0) > PlayerPrefs.GetInt("AchieveTaskNeedNum" + i))
+            if (PlayerPrefs.GetInt("AchieveTask" + i, 0) >= PlayerPrefs.GetInt("AchieveTaskNeedNum" + i))
             {
                 PlayerPrefs.SetInt("AchieveTaskIsFinish" + i, 1);
             }
@@ -439,7 +439,7 @@ public class GameData : MonoBehaviour
             PlayerPrefs.SetFloat("SaveDailyMax", PlayerPrefs.GetFloat("SaveDailyMax", 0f) + p);
             if(PlayerPrefs.GetFloat("SaveDailyMax") >= 0.2f)
             {
-                PiggyBank += 0.2f - PiggyBank;
+                PiggyBank += 0.2f - (PlayerPrefs.GetFloat("SaveDailyMax") - p);
             }
             else
             {
