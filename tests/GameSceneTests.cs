@@ -9,8 +9,8 @@ public class GameSceneTests : GameTest
 
     static Transform Level => GameObject.FindGameObjectWithTag("Level").transform;
     static Transform[] Balls => Level.Find("BallParents").Cast<Transform>().ToArray();
-    /// <summary>生成在屏幕上方的小球（没有重力，停在那里）</summary>
-    static int Born => Balls.Count(b => b.position.y > 7f);
+    /// <summary>开局后生成的小球（从屏幕上方落到球堆上）</summary>
+    static Transform[] Born => Balls.Where(b => b.name.EndsWith("(Clone)")).ToArray();
     static GameObject At(float x, float y) => Physics2D.Raycast(new Vector2(x, y), Vector2.zero).collider?.gameObject;
     static string Steps => TextAt(Up + "LevelInfoBoard/StepNumTe");
     static string[] Boosters => Level.Find("BoosterBallParents").Cast<Transform>().Select(b => b.name).OrderBy(n => n).ToArray();
@@ -51,7 +51,7 @@ public class GameSceneTests : GameTest
         Assert.Equal("10", TextAt(Up + "TargetList/Target2/TargetTe"));
         Assert.Equal(0, Level.Find("Ball").childCount);
         Assert.Equal(72 + 6, Balls.Length);
-        Assert.Equal(6, Born);
+        Assert.Equal(6, Born.Length);
 
         // 开局界面结束：引导出现，点下一步两次后才能点球
         Host.Wait(2f);
@@ -81,16 +81,24 @@ public class GameSceneTests : GameTest
         Assert.Equal("19", Steps);
         Assert.Equal("8", TextAt(Up + "TargetList/Target2/TargetTe"));
         Assert.Equal(2, UITitleManger.ballIconList.Count(i => i != null && i.activeInHierarchy));
-        Assert.Equal(6 + 2, Born);
+        Assert.Equal(6 + 2, Born.Length);
         Assert.Equal(daily + 2, PlayerPrefs.GetInt("DailyTask3"));
         Assert.Equal(achieve + 1, PlayerPrefs.GetInt("AchieveTask4"));
-        Host.Wait(1f);
+        Host.Wait(1.5f);
         Assert.DoesNotContain(UITitleManger.ballIconList, i => i != null);
+        // 新球落在球堆上停住；上面的球落进空位
+        Assert.All(Born, b => Assert.True(b.position.y < 2f && b.GetComponent<Rigidbody2D>().velocity == Vector2.zero));
+        Assert.Equal("Ball_Red", At(0f, -6.2f).tag);
+        GameObject born = At(-0.16f, 0.35f);
+        Assert.EndsWith("(Clone)", born.name);
+        Tap(-0.16f, 0.35f);
+        Assert.True(born == null);
+        Assert.Equal("18", Steps);
 
         // 空白处与单个的球：什么都不变
         Tap(0f, 4f);
         Tap(3.2f, -6.2f);
-        Assert.Equal("19", Steps);
+        Assert.Equal("18", Steps);
         Assert.Equal(72 + 6, Balls.Length);
     }
 
@@ -104,20 +112,22 @@ public class GameSceneTests : GameTest
         Tap(-3.2f, -6.2f);
         Host.Wait(1f);
         Assert.Equal(new[] { "BoosterBomb", "BoosterChuck", "BoosterChuck" }, Boosters);
-        Assert.Equal(new Vector3(-3.2f, -5.8f), At(-3.2f, -5.8f).transform.parent.position);
-        // 又 4 个：小红精灵在点的位置；点它炸掉一行，引爆碰到的十字精灵，十字精灵解开锁链
+        Assert.Equal("BoosterChuck", At(-3.2f, -6.4f).transform.parent.name);
+        // 另 4 个：小红精灵在点的位置；点它炸掉一行，引爆碰到的十字精灵，十字精灵解开锁链
+        Host.Reset();
+        Play(4);
         Tap(-2.4f, -1.4f);
-        GameObject red = At(-2.4f, -1.4f).transform.parent.gameObject;
+        Host.Wait(0.5f);
+        GameObject red = At(-2.4f, -1.6f).transform.parent.gameObject;
         Assert.Equal(("BoosterRed", 0.65f), (red.name, red.transform.localScale.x));
-        Tap(-2.4f, -1.4f);
-        Assert.Equal("17", Steps);
-        Host.Wait(3.5f);
-        Assert.Equal(new[] { "BoosterBomb", "BoosterChuck" }, Boosters);
-        Assert.Null(At(0.8f, -1.4f));
-        Assert.Null(At(3.2f, -0.6f));
-        Assert.NotNull(At(-3.2f, -3f));
-        Assert.Equal(0, Level.Find("LockBallGroup").childCount);
+        GameObject outside = At(3.2f, -5.4f);
         Ball freed = At(0f, -3f).GetComponent<Ball>();
+        Tap(-2.4f, -1.6f);
+        Assert.Equal("18", Steps);
+        Host.Wait(3.5f);
+        Assert.Equal(new[] { "BoosterBomb", "BoosterRed" }, Boosters);
+        Assert.False(outside == null);
+        Assert.Equal(0, Level.Find("LockBallGroup").childCount);
         Assert.False(freed.isLockBall);
         Assert.Null(freed.transform.Find("Chain"));
     }
@@ -180,7 +190,7 @@ public class GameSceneTests : GameTest
         Tap(-3.2f, -6.2f);
         Host.Wait(1f);
         Assert.Equal("2", Level.Find(lockTe).GetComponent<UnityEngine.UI.Text>().text);
-        Tap(-2.4f, -1.4f);
+        Tap(-2.4f, -2.2f); // 落下来的四个粉球
         Host.Wait(1f);
         Assert.False(Level.Find(lockTe).gameObject.activeSelf);
         Host.Wait(1f);
@@ -192,27 +202,34 @@ public class GameSceneTests : GameTest
     [Fact]
     public void AnEggReachingTheGroundCountsItsTargetAndOpensARedPacket()
     {
+        PlayerPrefs.SetInt("Props1Num", 2);
         Play(6);
-        GameObject egg = GameObject.FindGameObjectWithTag("Egg");
-        egg.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = GameObject.FindGameObjectWithTag("Ground") });
-        Host.Frame();
+        foreach (float y in new[] { -5f, -5.4f }) // 两颗流星清掉鸡蛋下面的球，鸡蛋落到地上
+        {
+            Assert.NotNull(GameObject.FindGameObjectWithTag("Egg"));
+            Host.Click(Down + "Item1/Props1Btn");
+            Tap(0f, y);
+            Host.Wait(2.5f);
+        }
         Assert.Null(GameObject.FindGameObjectWithTag("Egg"));
         Assert.NotNull(Active(Up + "TargetList/Target1/PassImage"));
         Assert.NotNull(Active("UI/Canvas/CashAndProRedPaper(Clone)"));
     }
 
     [Fact]
-    public void ALongPressOutlinesTheGroupUntilLetGo()
+    public void ALongPressOutlinesTheGroupAndLettingGoTakesIt()
     {
         Play(1);
+        bool Outlined(Transform b) => b.Find("OutLine").gameObject.activeSelf;
+        Host.Hold(3.2f, -6.2f, 0.7f, () => Assert.DoesNotContain(Balls, Outlined)); // 单个的球
+        Assert.Equal("20", Steps);
+        Host.Hold(-3.2f, -6.2f, 0.3f, () => Assert.DoesNotContain(Balls, Outlined)); // 不到 0.5 秒：只是点击
+        Assert.Equal("19", Steps);
         GameObject[] pair = { At(0f, -6.2f), At(0.8f, -6.2f) };
-        Host.Hold(0f, -6.2f, 0.3f, () => Assert.All(pair, b => Assert.False(b.transform.Find("OutLine").gameObject.activeSelf)));
-        Host.Hold(0f, -6.2f, 0.7f, () =>
-        {
-            Assert.All(pair, b => Assert.True(b.transform.Find("OutLine").gameObject.activeSelf));
-            Assert.Equal(2, Balls.Count(b => b.Find("OutLine").gameObject.activeSelf));
-        });
-        Assert.DoesNotContain(Balls, b => b.Find("OutLine").gameObject.activeSelf);
+        Host.Hold(0f, -6.2f, 0.7f, () => Assert.Equal(pair.Select(p => p.transform), Balls.Where(Outlined)));
+        Assert.All(pair, p => Assert.True(p == null));
+        Assert.Equal("18", Steps);
+        Assert.DoesNotContain(Balls, Outlined);
     }
 
     // ---------- 规则 ----------
@@ -232,7 +249,7 @@ public class GameSceneTests : GameTest
         Host.Click("UI/Canvas/SettingPanel/BG/PlayAgainBtn");
         Host.Wait(2.5f);
         Assert.Equal(72 + 6, Balls.Length);
-        Assert.Equal(6, Born);
+        Assert.Equal(6, Born.Length);
         Assert.Null(Active("UI/Canvas/LevelInfoPanel"));
         Assert.True(GameManager.gameManager.CanClickBall);
     }
@@ -249,12 +266,13 @@ public class GameSceneTests : GameTest
 
         Host.Reset();
         Play(3);
-        Tap(0f, -3f);
+        Tap(1.6f, -3f); // 粉色果冻旁的一对蓝球
         Assert.Equal("Jelly", At(0.8f, -3f).tag);
-        Tap(0f, -2.2f);
+        Tap(0.8f, -2.2f); // 果冻上面的一对粉球
         Assert.Null(At(0.8f, -3f));
         Tap(-0.8f, -5.4f);
-        Assert.Null(At(0f, -5.4f));
+        Host.Wait(1f);
+        Assert.StartsWith("Ball_", At(0f, -5.4f).tag); // 上面的球落到剩下的云上
         Assert.Equal("DarkClouds", At(0f, -6.2f).tag);
         Assert.Equal("1", TextAt(Up + "TargetList/Target1/TargetTe"));
     }
@@ -263,10 +281,11 @@ public class GameSceneTests : GameTest
     public void ABombClearsACircleOfFiveTimesItsSize()
     {
         Play(4);
+        GameObject inside = At(-1.6f, -3f), outside = At(-2.4f, -3f);
         Tap(3.2f, -3f);
         Host.Wait(1.4f);
-        Assert.Null(At(-1.6f, -3f));
-        Assert.NotNull(At(-2.4f, -3f));
+        Assert.True(inside == null);
+        Assert.False(outside == null);
     }
 
     [Theory]

@@ -1,4 +1,4 @@
-// Unity 引擎替身：时间、输入、相机、屏幕、网络状态、PlayerPrefs（内存）、Resources、音频、动画、2D 碰撞与射线、场景管理。
+// Unity 引擎替身：时间、输入、相机、屏幕、网络状态、PlayerPrefs（内存）、Resources、音频、动画、2D 碰撞、射线与竖直下落的物理、场景管理。
 // Stand-in for the rest of UnityEngine that the scripts call.
 using System;
 using System.Collections.Generic;
@@ -128,7 +128,7 @@ namespace UnityEngine
         public Vector3 WorldToScreenPoint(Vector3 p) => new Vector3((p.x - transform.position.x) / UnitsPerPixel + Screen.width / 2f, (p.y - transform.position.y) / UnitsPerPixel + Screen.height / 2f, p.z - transform.position.z);
     }
 
-    // ---------------- 2D 物理：只有碰撞体形状与射线；没有重力与接触 ----------------
+    // ---------------- 2D 物理：碰撞体形状与射线；刚体只竖直下落，没有侧向运动、旋转与反弹 ----------------
     public class Collider2D : Behaviour
     {
         public Vector2 offset;
@@ -137,6 +137,8 @@ namespace UnityEngine
         internal virtual bool Contains(Vector2 p) => false;
         /// <summary>离该点最近的、在本形状内的点</summary>
         internal virtual Vector2 Closest(Vector2 p) => Center;
+        /// <summary>圆角矩形（半宽、半高、圆角半径），已乘缩放</summary>
+        internal virtual Vector3 Shape => Vector3.zero;
         internal bool Overlaps(Collider2D other) => Contains(other.Closest(Center)) || other.Contains(Closest(other.Center));
         internal Vector2 Center
         {
@@ -163,6 +165,7 @@ namespace UnityEngine
             float hx = Math.Abs(size.x * s.x) / 2f, hy = Math.Abs(size.y * s.y) / 2f;
             return new Vector2(Mathf.Clamp(p.x, Center.x - hx, Center.x + hx), Mathf.Clamp(p.y, Center.y - hy, Center.y + hy));
         }
+        internal override Vector3 Shape => new Vector3(Math.Abs(size.x * transform.lossyScale.x) / 2f, Math.Abs(size.y * transform.lossyScale.y) / 2f, 0f);
     }
 
     public class CircleCollider2D : Collider2D
@@ -179,6 +182,7 @@ namespace UnityEngine
             float r = radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y)), d = Vector2.Distance(p, Center);
             return d <= r ? p : Center + (p - Center) * (r / d);
         }
+        internal override Vector3 Shape => new Vector3(0f, 0f, radius * Math.Max(Math.Abs(transform.lossyScale.x), Math.Abs(transform.lossyScale.y)));
     }
 
     public class Rigidbody2D : Component
@@ -221,7 +225,64 @@ namespace UnityEngine
         static IEnumerable<Collider2D> Colliders() => Host.AllObjects().Where(g => g.activeInHierarchy)
             .SelectMany(g => g.components.OfType<Collider2D>()).Where(c => !c.destroyed && c.enabled);
 
-        /// <summary>每帧：触发器新碰到的碰撞体收到 OnTriggerEnter2D（没有重力与接触，只有重叠）</summary>
+        const float Skin = 0.001f; // 接触的容差
+
+        /// <summary>一帧里参与碰撞的碰撞体：所属刚体、中心和形状</summary>
+        sealed class Part
+        {
+            public Collider2D c;
+            public Rigidbody2D body;
+            public Vector2 center;
+            public Vector3 shape;
+            public GameObject Owner => body != null ? body.gameObject : c.gameObject;
+        }
+
+        /// <summary>a 竖直下落到碰上 b 还能走的距离（负数：已重叠或 b 不在下方）；b 在旁边时为 null</summary>
+        static float? Gap(Part a, Part b)
+        {
+            Vector3 s = a.shape + b.shape;
+            float dx = Math.Abs(a.center.x - b.center.x) - s.x;
+            if (dx >= s.z - Skin) return null;
+            return a.center.y - b.center.y - s.y - (dx <= 0f ? s.z : (float)Math.Sqrt(s.z * s.z - dx * dx));
+        }
+
+        static Rigidbody2D BodyOf(Collider2D c)
+        {
+            for (Transform t = c.transform; t != null; t = t.parent)
+            {
+                Rigidbody2D body = t.GetComponent<Rigidbody2D>();
+                if (body != null) return body;
+            }
+            return null;
+        }
+
+        /// <summary>每帧：刚体受重力竖直下落，落在下方的碰撞体上静止；第一次碰到的双方收到 OnCollisionEnter2D</summary>
+        internal static void Simulate()
+        {
+            List<Part> solid = Colliders().Where(c => !c.isTrigger).Select(c => new Part { c = c, body = BodyOf(c), center = c.Center, shape = c.Shape })
+                .Where(p => p.body == null || p.body.simulated).ToList();
+            foreach (var own in solid.Where(p => p.body != null).GroupBy(p => p.body).OrderBy(g => g.Min(p => p.center.y)).ToList())
+            {
+                Rigidbody2D body = own.Key;
+                float v = body.velocity.y - 9.81f * Time.deltaTime, fall = -v * Time.deltaTime;
+                var under = own.SelectMany(a => solid.Where(b => b.body != body).Select(b => (a, b, gap: Gap(a, b)))).Where(p => p.gap >= -Skin).ToList();
+                float room = under.Select(p => Math.Max(0f, p.gap.Value)).Append(fall).Min();
+                body.transform.position -= new Vector3(0f, room);
+                foreach (Part a in own) a.center.y -= room;
+                body.velocity = new Vector2(0f, v);
+                var touch = under.Where(p => p.gap.Value - room <= Skin).ToList();
+                foreach (Part a in own) a.c.touching.RemoveWhere(b => !touch.Any(p => p.a == a && p.b.c == b));
+                foreach (var (a, b, _) in touch)
+                {
+                    if (!a.c.touching.Add(b.c)) continue;
+                    body.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = b.Owner });
+                    b.Owner.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = body.gameObject });
+                }
+                if (room < fall) body.velocity = Vector2.zero;
+            }
+        }
+
+        /// <summary>每帧：触发器新碰到的碰撞体收到 OnTriggerEnter2D（只看重叠）</summary>
         internal static void ReportTriggers()
         {
             List<Collider2D> all = Colliders().ToList();

@@ -221,6 +221,7 @@ namespace UnityEngine
                     if (mb.destroyed || !mb.gameObject.activeInHierarchy) break;
                 }
             }
+            Physics2D.Simulate();
             Physics2D.ReportTriggers();
             DG.Tweening.DOTween.Advance(FrameTime);
             Input.EndFrame();
@@ -313,12 +314,14 @@ namespace UnityEngine
             Frame();
         }
 
-        /// <summary>在世界坐标处按住不动若干秒，然后松开（whileHeld 在松开前调用，可查看按住时的画面）</summary>
+        /// <summary>在世界坐标处按住不动若干秒，然后松开；像 Unity 一样触摸也按下、松开鼠标（whileHeld 在松开前调用，可查看按住时的画面）</summary>
         public static void Hold(float x, float y, float seconds, Action whileHeld = null)
         {
+            EventSystem.current.currentSelectedGameObject = null;
             Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(x, y));
             Input.touches.Clear();
             Input.touches.Add(new Touch { phase = TouchPhase.Began, position = Input.mousePosition });
+            Input.buttonDown = Input.buttonHeld = true;
             Frame();
             for (float t = 0; t < seconds; t += FrameTime)
             {
@@ -327,13 +330,14 @@ namespace UnityEngine
             }
             whileHeld?.Invoke();
             Input.touches[0] = new Touch { phase = TouchPhase.Ended, deltaTime = FrameTime, position = Input.mousePosition };
+            Input.buttonUp = true;
             Frame();
             Input.touches.Clear();
         }
 
         static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 
-        /// <summary>屏幕上的内容：每个显示中的文字及其路径，以及关卡里的球、道具和障碍</summary>
+        /// <summary>屏幕上的内容：每个显示中的文字及其路径，以及关卡里的球、道具和障碍（显示描边的球标 outlined）</summary>
         public static string Show()
         {
             var sb = new StringBuilder();
@@ -349,7 +353,7 @@ namespace UnityEngine
             {
                 Collider2D c = g.GetComponent<Collider2D>();
                 if (c != null && c.enabled && g.tag != "Untagged")
-                    sb.AppendLine($"{g.tag} {g.name} {g.transform.position}");
+                    sb.AppendLine($"{g.tag} {g.name} {g.transform.position}" + (g.transform.Find("OutLine")?.gameObject.activeSelf == true ? " outlined" : ""));
             }
             return sb.ToString();
         }

@@ -97,7 +97,7 @@ namespace Scenes
             go.AddComponent<BoosterAnimationControl>().propTarget = kind;
             go.AddComponent<Rigidbody2D>();
             GameObject spine = Make(go.transform, name, "booster", Vector3.zero);
-            spine.AddComponent<CircleCollider2D>().radius = 0.6f;
+            spine.AddComponent<CircleCollider2D>().radius = 0.38f;
             Skeleton(spine, new[] { BoosterAnimationInfo.ActiveAnimation, BoosterAnimationInfo.CreatAnimation, BoosterAnimationInfo.AttackAnimation,
                 BoosterAnimationInfo.MergeAnimation, BoosterAnimationInfo.StreakAnimation, BoosterAnimationInfo.TriggerAnimation, BoosterAnimationInfo.IdleAnimation }.SelectMany(a => a).ToArray());
             return go;
