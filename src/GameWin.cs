@@ -138,5 +138,6 @@ public class GameWin : MonoBehaviour
     {
         _Win.SetActive(false);
         _AfterOpening.gameObject.SetActive(false);
+        _CloseBtn.gameObject.SetActive(false);
     }
 }

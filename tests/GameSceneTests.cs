@@ -67,6 +67,11 @@ public class GameSceneTests : GameTest
         Assert.Null(Active("UI/Canvas/GuidePanel"));
         Host.Tap(0f, -6.2f);
         Assert.Equal("19", Steps);
+
+        // 上万的关卡号：标题带万位
+        Host.Reset();
+        StartGame(10203);
+        Assert.Equal("第一万零二百零三关", TextAt("UI/Canvas/LevelInfoPanel/Info/BG/TitleBoard/StartLevelTe"));
     }
 
     [Fact]
@@ -83,7 +88,7 @@ public class GameSceneTests : GameTest
         Assert.Equal(2, UITitleManger.ballIconList.Count(i => i != null && i.activeInHierarchy));
         Assert.Equal(6 + 2, Born.Length);
         Assert.Equal(daily + 2, PlayerPrefs.GetInt("DailyTask3"));
-        Assert.Equal(achieve + 1, PlayerPrefs.GetInt("AchieveTask4"));
+        Assert.Equal(achieve + 2, PlayerPrefs.GetInt("AchieveTask4"));
         Host.Wait(1.5f);
         Assert.DoesNotContain(UITitleManger.ballIconList, i => i != null);
         // 新球落在球堆上停住；上面的球落进空位
@@ -130,6 +135,17 @@ public class GameSceneTests : GameTest
         Assert.Equal(0, Level.Find("LockBallGroup").childCount);
         Assert.False(freed.isLockBall);
         Assert.Null(freed.transform.Find("Chain"));
+        // 融合中的一个被销毁：这一对拆开，留下的落回球堆，游戏照常
+        Host.Reset();
+        Play(4);
+        Tap(-3.2f, -6.2f);
+        var fuse = GameObject.Find("UI").GetComponent<Eliminate>().fuseTwainGroup;
+        GameObject[] merging = fuse.Single().ToArray();
+        Object.Destroy(merging[0]);
+        Host.Wait(1f);
+        Assert.Empty(fuse);
+        Assert.True(merging[1].GetComponent<Rigidbody2D>().simulated);
+        Assert.Equal(new[] { "BoosterBomb", "BoosterChuck", "BoosterRed" }, Boosters);
     }
 
     [Fact]

@@ -327,11 +327,16 @@ public class StartSceneTests : GameTest
     public void WithdrawalAsksForWechatLoginThenIsRefusedByThePayment()
     {
         NewPlayerSignsIn();
-        for (int i = 0; i < 30; i++) GenerateAndOpen(); // 一天 30 个视频：得到一次提现机会
+        PlayerPrefs.SetString("LoginTime", DateTime.Now.AddDays(-1).ToString()); // 昨天已看满 30 个
+        GameData.gameData.CashTixianTimes = 1;
+        for (int i = 0; i < 30; i++) GenerateAndOpen(); // 连续第二天 30 个视频：再得一次提现机会
+        Host.Relaunch(true);
+        Host.Wait(3);
+        GenerateAndOpen(); // 同一天重开后再看：不再计
         float cash = GameData.gameData.CashRedPaper;
         OpenFromTask("AchTask", 10);
         Assert.Equal($"当前现金：{cash:F2}元", TextAt(C + "MyWalletPanel/BG/CashTe"));
-        Assert.Equal("剩余提现次数：1", TextAt(C + "MyWalletPanel/BG/TixianTimesTe"));
+        Assert.Equal("剩余提现次数：2", TextAt(C + "MyWalletPanel/BG/TixianTimesTe"));
         Host.Wait(2);
         Click(C + "MyWalletPanel/BG/TixianBtn");
         Assert.True(GameManager.gameManager.WechatIsLogin());
@@ -340,7 +345,7 @@ public class StartSceneTests : GameTest
         Click(C + "MyWalletPanel/BG/TixianBtn");
         Assert.Equal("提现失败", TextAt("Tips(Clone)/BG/Text"));
         Assert.Equal(cash, GameData.gameData.CashRedPaper);
-        Assert.Equal(1, GameData.gameData.CashTixianTimes);
+        Assert.Equal(2, GameData.gameData.CashTixianTimes);
     }
 
     [Fact]

@@ -54,6 +54,7 @@ public class GameManager : MonoBehaviour
         buttonMute             = PlayerPrefs.GetInt("ButtonMute", 0) == 0 ? false : true;
         audioSource.mute       = buttonMute;
         tips                   = Resources.Load<GameObject>("Other/Tips");
+        limitTimes             = !CheckIsNewDay("LoginTime"); //今天已满30个视频
         DontDestroyOnLoad(gameObject);
     }
 
@@ -555,6 +556,7 @@ public class GameManager : MonoBehaviour
     {
         String[] str1 = {"零", "一", "二", "三", "四", "五", "六", "七", "八", "九"};
         String[] str2 = {"", "十", "百", "千"};
+        String[] str3 = {"", "万", "亿"};
         String result = "";
         int n        = 0;
         int i        = x.Length % 4; //先处理靠前被多除出来的几位数    
@@ -601,6 +603,11 @@ public class GameManager : MonoBehaviour
 
                     result += str2[y - j - 1];
                 }
+            }
+
+            if (Convert.ToInt32(x1) > 0)
+            {
+                result += str3[q - 1];
             }
 
             n += k;

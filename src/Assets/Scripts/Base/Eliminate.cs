@@ -889,7 +889,7 @@ public class Eliminate : MonoBehaviour
             levelTarget.StepReduce();
         AchieveTask taskAchieve1 = AchieveTask.CumulativeElimination;
         int taskAchieveHashCode1 = taskAchieve1.GetHashCode();
-        int taskAchieveVal1 = PlayerPrefs.GetInt("AchieveTask" + taskAchieveHashCode1, 0) + 1;
+        int taskAchieveVal1 = PlayerPrefs.GetInt("AchieveTask" + taskAchieveHashCode1, 0) + overCount;
         PlayerPrefs.SetInt("AchieveTask" + taskAchieveHashCode1, taskAchieveVal1);
         if (PlayerPrefs.GetInt("DailyTask" + DailyTask.CumulativeElimination.GetHashCode(), 0) < 500)
         {
@@ -1051,8 +1051,9 @@ public class Eliminate : MonoBehaviour
                 if (readyBoosterBall[i] != null)
                 {
                     BoosterEffectTimer(readyBoosterBall[i]);
-                    readyBoosterBall.RemoveAt(i);
                 }
+                readyBoosterBall.RemoveAt(i);
+                i--;
             }
         }
     }
@@ -1248,7 +1249,14 @@ public class Eliminate : MonoBehaviour
                 } 
                 else
                 {
-                    twainGroup.Remove(go);
+                    //融合中的一个已被销毁：拆开这一对，留下的恢复碰撞
+                    foreach (GameObject other in twainGroup)
+                    {
+                        if (other != null)
+                            other.GetComponent<Rigidbody2D>().simulated = true;
+                    }
+                    fuseTwainGroup.RemoveAt(i--);
+                    break;
                 }
 
             }

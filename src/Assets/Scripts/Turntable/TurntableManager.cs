@@ -234,7 +234,7 @@ public class TurntableManager : MonoBehaviour
 
     float GetTempAngle()
     {
-        return (360 - _RollPanel.eulerAngles.z) % 360;
+        return (360 + _RollPanel.eulerAngles.z) % 360;
     }
 
     int GetRandomID()

@@ -153,6 +153,7 @@ public class DailyRewardManager : MonoBehaviour
             if (level >= info.GoalMin && level <= info.GoalMax)
             {
                 LevelProgress += info.classVal;
+                break;
             }
         }
         _AdvRemainTe.text = "今日剩余:（" + videoLookNum + "/20）";
