@@ -1,5 +1,5 @@
 using UnityEngine;
 
-public class UINexrLevel : MonoBehaviour
+public class UINextLevel : MonoBehaviour
 {
 }
