@@ -9,7 +9,7 @@ public class GameWin : MonoBehaviour
     private int startLevel;
     private int step;
 
-    public static int cal = 0;
+    public static int winCount = 0;
 
     private GameObject _Win;
 
@@ -68,10 +68,10 @@ public class GameWin : MonoBehaviour
         });
         _CloseBtn.onClick.AddListener(() =>
         {
-            if (GameData.gameData.CurrentLevel >= startLevel && cal >= step)
+            if (GameData.gameData.CurrentLevel >= startLevel && winCount >= step)
             {
                 GameManager.gameManager.PlayInsert("game_win");
-                cal = 0;
+                winCount = 0;
             }
 
             _BeforeOpening.gameObject.SetActive(false);

@@ -190,14 +190,14 @@ public class GameEndTests : GameTest
     [Fact]
     public void UnlockedPigOpensARedPacketAfterALevelWasWon()
     {
-        UITitleManger.cal = 1; // 本次游戏已过一关
+        UITitleManger.winCount = 1; // 本次游戏已过一关
         Play(5);
         TapCornerGroup();
         Host.Wait(0.3f);
         Host.Tap(0f, -5.4f); // 两个粉球：共六个，小猪解锁
         Host.Wait(4f);
         Assert.NotNull(Active(Canvas + "CashAndProRedPaper(Clone)/BeforeOpening"));
-        Assert.Equal(0, UITitleManger.cal);
+        Assert.Equal(0, UITitleManger.winCount);
     }
 
     [Theory]

@@ -30,7 +30,7 @@ public class GameData : MonoBehaviour
     }
 
     private Root root;
-    public Root Ro
+    public Root Root
     {
         get { return root; }
     }

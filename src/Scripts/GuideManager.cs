@@ -9,7 +9,7 @@ public class GuideManager : MonoBehaviour
     int clickNum;
     Transform _Guide2Info;
     Button _CloseBtn;
-    float temp;
+    float hiddenY;
     Transform _Guide3Info;
     Transform _Guide4Info;
     Image mask;
@@ -36,7 +36,7 @@ public class GuideManager : MonoBehaviour
             {
                 GameManager.gameManager.PlaySound(Resources.Load<AudioClip>("Audio/ui_back"));
                 mask.DOColor(Color.clear, 0.5f).SetAutoKill().SetEase(Ease.OutQuad);
-                _Guide1Info.DOLocalMoveY(temp, 0.5f).SetAutoKill().SetEase(Ease.InOutBack).OnComplete(()=> {
+                _Guide1Info.DOLocalMoveY(hiddenY, 0.5f).SetAutoKill().SetEase(Ease.InOutBack).OnComplete(()=> {
                     _Guide1Info.parent.gameObject.SetActive(false);
                     DOTween.KillAll();
                     gameObject.SetActive(false);
@@ -51,7 +51,7 @@ public class GuideManager : MonoBehaviour
             switch (guideIndex)
             {
                 case 1:
-                    _Guide2Info.DOLocalMoveY(temp, 0.5f).SetAutoKill().SetEase(Ease.InOutBack).OnComplete(() => {
+                    _Guide2Info.DOLocalMoveY(hiddenY, 0.5f).SetAutoKill().SetEase(Ease.InOutBack).OnComplete(() => {
                         _Guide2Info.parent.gameObject.SetActive(false);
                         DOTween.KillAll();
                         gameObject.SetActive(false);
@@ -59,7 +59,7 @@ public class GuideManager : MonoBehaviour
                     });
                     break;
                 case 2:
-                    _Guide3Info.DOLocalMoveY(temp, 0.5f).SetAutoKill().SetEase(Ease.InOutBack).OnComplete(() => {
+                    _Guide3Info.DOLocalMoveY(hiddenY, 0.5f).SetAutoKill().SetEase(Ease.InOutBack).OnComplete(() => {
                         _Guide3Info.parent.gameObject.SetActive(false);
                         DOTween.KillAll();
                         gameObject.SetActive(false);
@@ -67,7 +67,7 @@ public class GuideManager : MonoBehaviour
                     });
                     break;
                 case 3:
-                    _Guide4Info.DOLocalMoveY(temp, 0.5f).SetAutoKill().SetEase(Ease.InOutBack).OnComplete(() => {
+                    _Guide4Info.DOLocalMoveY(hiddenY, 0.5f).SetAutoKill().SetEase(Ease.InOutBack).OnComplete(() => {
                         _Guide4Info.parent.gameObject.SetActive(false);
                         DOTween.KillAll();
                         gameObject.SetActive(false);
@@ -89,7 +89,7 @@ public class GuideManager : MonoBehaviour
     {
         guideIndex = index;
         GameObject item = transform.GetChild(index).gameObject;
-        temp = item.transform.GetChild(0).localPosition.y;
+        hiddenY = item.transform.GetChild(0).localPosition.y;
         item.SetActive(true);
         switch (index)
         {

@@ -109,9 +109,9 @@ public class Line : MonoBehaviour
 
                 //当前关卡达到起始关卡，可以出红包
 
-                if (GameData.gameData.CurrentLevel >= UITitleManger.startLevel && UITitleManger.cal >= UITitleManger.step)
+                if (GameData.gameData.CurrentLevel >= UITitleManger.startLevel && UITitleManger.winCount >= UITitleManger.step)
                 {
-                    UITitleManger.cal = 0;
+                    UITitleManger.winCount = 0;
 
                     if (GameManager.gameManager.ExistRedPaperNum <= 0 && !GameManager.gameManager.GameOver)
                     {

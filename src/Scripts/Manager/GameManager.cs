@@ -360,11 +360,11 @@ public class GameManager : MonoBehaviour
     {
     }
 
-    public void SubmitDataFloat(string tianxi_key, float money)
+    public void SubmitDataFloat(string dataKey, float data)
     {
         if (jo == null)
             return;
-        jo.Call("SubmitDataFloat", tianxi_key, money);
+        jo.Call("SubmitDataFloat", dataKey, data);
     }
 
     public void SubFloatSucceed(string s)

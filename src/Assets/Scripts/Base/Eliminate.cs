@@ -424,9 +424,9 @@ public class Eliminate : MonoBehaviour
         var levelTarget = _level.GetComponent<LevelTarget>();
         List<GameObject> go = new List<GameObject>();
         var _tf = GameObject.FindGameObjectWithTag("Level").transform;
-        var _IceTransform = _tf.Find("ActiveBarriers/StoneGroup");
-        var _stoneTransform = _tf.Find("ActiveBarriers/CloudGroup");
-        var _cloudTransform = _tf.Find("ActiveBarriers/IceGroup");
+        var _stoneTransform = _tf.Find("ActiveBarriers/StoneGroup");
+        var _cloudTransform = _tf.Find("ActiveBarriers/CloudGroup");
+        var _iceTransform = _tf.Find("ActiveBarriers/IceGroup");
         var _ballTransform = _tf.Find("BallParents");
         var _boosterBallTransform = _tf.Find("BoosterBallParents");
         var _lockBallTransform = _tf.Find("LockBallGroup");
@@ -443,6 +443,12 @@ public class Eliminate : MonoBehaviour
             if (Vector2.Distance(childTransform.position, centerPos) <= 1.5f)
                 go.Add(childTransform.gameObject);
         }
+        for (int i = 0; i < _iceTransform.childCount; i++)
+        {
+            Transform childTransform = _iceTransform.GetChild(i);
+            if (Vector2.Distance(childTransform.position, centerPos) <= 1.5f)
+                go.Add(childTransform.gameObject);
+        }
         for (int i = 0; i < _cloudTransform.childCount; i++)
         {
             Transform childTransform = _cloudTransform.GetChild(i);
@@ -452,12 +458,6 @@ public class Eliminate : MonoBehaviour
         for (int i = 0; i < _stoneTransform.childCount; i++)
         {
             Transform childTransform = _stoneTransform.GetChild(i);
-            if (Vector2.Distance(childTransform.position, centerPos) <= 1.5f)
-                go.Add(childTransform.gameObject);
-        }
-        for (int i = 0; i < _IceTransform.childCount; i++)
-        {
-            Transform childTransform = _IceTransform.GetChild(i);
             if (Vector2.Distance(childTransform.position, centerPos) <= 1.5f)
                 go.Add(childTransform.gameObject);
         }
@@ -1151,7 +1151,7 @@ public class Eliminate : MonoBehaviour
             scalePos.x = scalePos.y = scalePos.z = 1.05f;
             size = 2;
         }
-        UnityEngine.GameObject lift = UnityEngine.Object.Instantiate(BoosterBallList[0], clickPos, Quaternion.identity);
+        UnityEngine.GameObject booster = UnityEngine.Object.Instantiate(BoosterBallList[0], clickPos, Quaternion.identity);
         AchieveTask taskAchieve = AchieveTask.SyntheticSpirit;
         int taskAchieveHashCode = taskAchieve.GetHashCode();
         int taskAchieveVal = PlayerPrefs.GetInt("AchieveTask" + taskAchieveHashCode, 0) + 1;
@@ -1165,18 +1165,18 @@ public class Eliminate : MonoBehaviour
         }
 
         GameManager.gameManager.PlaySound(props_RedSound);
-        lift.transform.localScale = scalePos;
-        lift.name = BoosterBallList[0].name;
-        BoosterAnimationControl control = lift.GetComponent<BoosterAnimationControl>();
+        booster.transform.localScale = scalePos;
+        booster.name = BoosterBallList[0].name;
+        BoosterAnimationControl control = booster.GetComponent<BoosterAnimationControl>();
         if (GenerateRedPaperMax > 0 && !GameManager.gameManager.IsBanRedPaperGen && UnityEngine.Random.Range(0, 2) == 0)
         {
             control.IsRedBag = true;
             GenerateRedPaperMax--;
         }
         control.ScaleNum = size;
-        lift.transform.SetParent(_boosterBallParent.transform);
-        lift.GetComponent<BoosterAnimationControl>().BeCreatMotion();
-        boosterBallGroup_red.Add(lift);
+        booster.transform.SetParent(_boosterBallParent.transform);
+        booster.GetComponent<BoosterAnimationControl>().BeCreatMotion();
+        boosterBallGroup_red.Add(booster);
     }
     /// <summary>
     /// 产生可爆款道具大小球，金光接触最后消除
@@ -1199,21 +1199,21 @@ public class Eliminate : MonoBehaviour
                 go.transform.localScale = Vector3.one * 0.85f;
                 break;
         }
-        GameObject lift = Instantiate(go, clickPos, Quaternion.identity);
-        lift.name = go.name;
-        BoosterAnimationControl con = lift.GetComponent<BoosterAnimationControl>();
+        GameObject booster = Instantiate(go, clickPos, Quaternion.identity);
+        booster.name = go.name;
+        BoosterAnimationControl con = booster.GetComponent<BoosterAnimationControl>();
         con.ScaleNum = scale;
-        lift.transform.SetParent(_boosterBallParent.transform);
+        booster.transform.SetParent(_boosterBallParent.transform);
         switch (con.propTarget)
         {
             case Target.Prop_Red:
-                boosterBallGroup_red.Add(lift);
+                boosterBallGroup_red.Add(booster);
                 break;
             case Target.Prop_Yellow:
-                boosterBallGroup_chuck.Add(lift);
+                boosterBallGroup_chuck.Add(booster);
                 break;
             case Target.Prop_Purple:
-                boosterBallGroup_bomb.Add(lift);
+                boosterBallGroup_bomb.Add(booster);
                 break;
         }
     }

@@ -17,31 +17,31 @@ public class Check : MonoBehaviour
 
     private void Sort()
     {
-        var info = GameObject.FindGameObjectWithTag("Level");
-        Target[] targets = info.GetComponent<BornBall>().ballTypeInScene;
-        Transform content = info.transform.Find("BallParents");
-        Transform lockParent = info.transform.Find("LockBallGroup");
+        var level = GameObject.FindGameObjectWithTag("Level");
+        Target[] targets = level.GetComponent<BornBall>().ballTypeInScene;
+        Transform content = level.transform.Find("BallParents");
+        Transform lockParent = level.transform.Find("LockBallGroup");
         int ballParentNum = content.childCount;
         int num = ballParentNum + lockParent.childCount;
-        Vector3[] vector3 = new Vector3[num];
+        Vector3[] ballPos = new Vector3[num];
         for (int i = 0; i < num; i++)
         {
             if (i < ballParentNum)
             {
-                vector3[i] = content.GetChild(i).position;
+                ballPos[i] = content.GetChild(i).position;
             }
             else
             {
-                vector3[i] = lockParent.GetChild(i - ballParentNum).position;
+                ballPos[i] = lockParent.GetChild(i - ballParentNum).position;
             }
         }
         Vector3[] queue = new Vector3[num];
         for (int i = 0; i < num; i++)
         {
-            float pos = vector3[i].y;
+            float pos = ballPos[i].y;
             if (i == 0)
             {
-                queue[0] = vector3[i];
+                queue[0] = ballPos[i];
             }
             else
             {
@@ -49,7 +49,7 @@ public class Check : MonoBehaviour
                 {
                     if (queue[j] == Vector3.zero)
                     {
-                        queue[j] = vector3[i];
+                        queue[j] = ballPos[i];
                         break;
                     }
                     if (pos >= queue[j].y)
@@ -58,7 +58,7 @@ public class Check : MonoBehaviour
                         {
                             queue[m] = queue[m - 1];
                         }
-                        queue[j] = vector3[i];
+                        queue[j] = ballPos[i];
                         break;
                     }
                 }

@@ -29,7 +29,7 @@ public class UITitleManger : MonoBehaviour
     //所有小球生存的数量
     public static List<GameObject> ballIconList = new List<GameObject>();
     //游戏胜利局数
-    public static int cal = 0;
+    public static int winCount = 0;
     //胜利提升动画坐标
     Transform[] tarPos = new Transform[5];
     //开局所有小球动画坐标
@@ -500,16 +500,15 @@ public class UITitleManger : MonoBehaviour
         GameManager.gameManager.IsBanRedPaperGen = false;
         eliminate.GenerateRedPaperMax = 1;
         //成就任务串连达成
-        int ct = (int)AchieveTask.Challenge;
-        int dt = PlayerPrefs.GetInt("AchieveTask" + ct, 0) + 1;
-        PlayerPrefs.SetInt("AchieveTask" + ct, dt);
+        int achieveId = (int)AchieveTask.Challenge;
+        int achieveNum = PlayerPrefs.GetInt("AchieveTask" + achieveId, 0) + 1;
+        PlayerPrefs.SetInt("AchieveTask" + achieveId, achieveNum);
         //如果达到任务当日挑战上限停止计数
         int id = (int)DailyTask.Challenge;
         if (PlayerPrefs.GetInt("DailyTask" + id) < 6)
         {
-            int cat = (int)DailyTask.Challenge;
-            int daiitask = PlayerPrefs.GetInt("DailyTask" + cat, 0) + 1;
-            PlayerPrefs.SetInt("DailyTask" + cat, daiitask);
+            int dailyNum = PlayerPrefs.GetInt("DailyTask" + id, 0) + 1;
+            PlayerPrefs.SetInt("DailyTask" + id, dailyNum);
         }
         GameManager.gameManager.IsWin = false;
         GameManager.gameManager.GameOver = false;
@@ -524,8 +523,8 @@ public class UITitleManger : MonoBehaviour
         {
             GameData.gameData.CurrentLevel += 1;
         }
-        GameWin.cal++;
-        cal++;
+        GameWin.winCount++;
+        winCount++;
         _LevelManger.BeginLevel();
         GameManager.gameManager.PlayUISound(btnClip);
         _LevelInfoPanel.SetActive(true);

@@ -148,19 +148,19 @@ public class CaAndPrRedPaper : MonoBehaviour
 
     void InitialCashRedBag()
     {
-        float cashVaue = GameData.gameData.CheckCashRandom();
-        _GetMoneyTe.text = cashVaue.ToString("F2") + "<size=38><b>元</b></size>";
-        float valueGoldIn = GameData.gameData.CashRedPaper + cashVaue;
-        GameData.gameData.CashRedPaper = valueGoldIn;
-        _CurrentCashTe.text = "当前现金：" + valueGoldIn.ToString("F2") + "元";
+        float cashValue = GameData.gameData.CheckCashRandom();
+        _GetMoneyTe.text = cashValue.ToString("F2") + "<size=38><b>元</b></size>";
+        float currentCash = GameData.gameData.CashRedPaper + cashValue;
+        GameData.gameData.CashRedPaper = currentCash;
+        _CurrentCashTe.text = "当前现金：" + currentCash.ToString("F2") + "元";
     }
 
     void InitialProRedBag()
     {
-        float probVaue = GameData.gameData.CheckNoviceProRandom();
-        _PlusProgressTe.text = "+" + probVaue.ToString("F2") + "%";
-        GameData.gameData.NoviceRedPaperPercent += probVaue;
-        GameData.gameData.CalSavePercent(probVaue);
+        float progressValue = GameData.gameData.CheckNoviceProRandom();
+        _PlusProgressTe.text = "+" + progressValue.ToString("F2") + "%";
+        GameData.gameData.NoviceRedPaperPercent += progressValue;
+        GameData.gameData.CalSavePercent(progressValue);
         if (redPaperType == RedPaperUseType.Turntable || redPaperType == RedPaperUseType.TurntableItem)
         {
             TurntableManager.SetProgressTe = GameData.gameData.CashRedPaper;

@@ -143,11 +143,11 @@ public class CashRedPaper : MonoBehaviour
 
     void InitialCashRedBag()
     {
-        float cashVaue = GameData.gameData.CheckCashRandom();
-        _GetMoneyTe.text = cashVaue.ToString("F2") + "<size=38><b>元</b></size>";
-        float valueGoldIn = GameData.gameData.CashRedPaper + cashVaue;
-        GameData.gameData.CashRedPaper = valueGoldIn;
-        _CurrentCashTe.text = "当前现金：" + valueGoldIn.ToString("F2") + "元";
+        float cashValue = GameData.gameData.CheckCashRandom();
+        _GetMoneyTe.text = cashValue.ToString("F2") + "<size=38><b>元</b></size>";
+        float currentCash = GameData.gameData.CashRedPaper + cashValue;
+        GameData.gameData.CashRedPaper = currentCash;
+        _CurrentCashTe.text = "当前现金：" + currentCash.ToString("F2") + "元";
         if(redPaperType == RedPaperUseType.Turntable || redPaperType == RedPaperUseType.TurntableItem)
         {
             TurntableManager.SetProgressTe = GameData.gameData.CashRedPaper;

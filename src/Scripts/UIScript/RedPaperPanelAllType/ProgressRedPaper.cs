@@ -164,11 +164,11 @@ public class ProgressRedPaper : MonoBehaviour
 
     void InitialProRedBag()
     {
-        float probVaue = GameData.gameData.CheckNoviceProRandom();
-        _PlusProgressTe.text = "+" + probVaue.ToString("F2") + "%";
-        _GetProgressTe.text = "+" + probVaue.ToString("F2") + "%";
-        GameData.gameData.NoviceRedPaperPercent += probVaue;
-        GameData.gameData.CalSavePercent(probVaue);
+        float progressValue = GameData.gameData.CheckNoviceProRandom();
+        _PlusProgressTe.text = "+" + progressValue.ToString("F2") + "%";
+        _GetProgressTe.text = "+" + progressValue.ToString("F2") + "%";
+        GameData.gameData.NoviceRedPaperPercent += progressValue;
+        GameData.gameData.CalSavePercent(progressValue);
         if (GameData.gameData.NoviceRedPaperPercent == 0)
         {
             _CurrentProgressTe.text = 100 + "%";
