@@ -209,7 +209,7 @@ public class BoosterAnimationControl : MonoBehaviour
                 break;
         }
 
-        SingletonBase<PoolManager>.Instance.GetObj(effectPath).transform.position = transform.position;
+        PoolManager.Instance.GetObj(effectPath).transform.position = transform.position;
 
         ShowMotionAppoint(BoosterAnimationInfo.AttackAnimation, this._scaleNum, false);
 
@@ -235,7 +235,7 @@ public class BoosterAnimationControl : MonoBehaviour
     public void InitFaceCreat()
     {
 
-        AddActiveTimer(animationObject, (float)4, BoosterAnimationInfo.ActiveAnimation);
+        AddActiveTimer(animationObject, 4f, BoosterAnimationInfo.ActiveAnimation);
 
     }
 

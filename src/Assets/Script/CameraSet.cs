@@ -24,8 +24,8 @@ public class CameraSet : MonoBehaviour
 
     public void CalculateCameraSize()
     {
-        Width = Screen.width * 1.0f;
-        Height = Screen.height * 1.0f;
+        Width = Screen.width;
+        Height = Screen.height;
         _size = (_bgWidth / Width * Height) / _pixelsPerUnit / 2;
         //设置正交摄影机的大小
         Camera.main.orthographicSize = _size;
@@ -35,8 +35,8 @@ public class CameraSet : MonoBehaviour
 
     public void CalculateViewScreen()
     {
-        CameraInfo._viewScreenWidth = _size * (Width * 1.0f / Height) * 2f;
-        CameraInfo._viewScreenHeight = _size * 1.0f * 2f;
+        CameraInfo._viewScreenWidth = _size * (Width / Height) * 2f;
+        CameraInfo._viewScreenHeight = _size * 2f;
 
         CameraInfo._viewScreenStartPointX = CameraInfo._viewScreenWidth / 2 * -1;
         CameraInfo._viewScreenStartPointY = CameraInfo._viewScreenHeight / 2;

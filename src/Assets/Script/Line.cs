@@ -129,7 +129,7 @@ public class Line : MonoBehaviour
                 GameManager.gameManager.PlaySound(lockBreak);
 
                 //开锁特效
-                SingletonBase<PoolManager>.Instance.GetObj("Effect/PigLock").transform.position = _LockPig.position;
+                PoolManager.Instance.GetObj("Effect/PigLock").transform.position = _LockPig.position;
 
                 Invoke("BreakRope", _time);
 

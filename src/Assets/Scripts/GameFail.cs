@@ -18,7 +18,7 @@ public class GameFail : MonoBehaviour
 
         _Btns.Find("RestartBtn").GetComponent<Button>().onClick.AddListener(() =>
         {
-            GameManager.gameManager.itemReward = new GameManager.ItemReward(RestartReward);
+            GameManager.gameManager.itemReward = RestartReward;
             GameManager.gameManager.PlayeVideo("fuhuo_video");
         });
         _Btns.Find("BackBtn").GetComponent<Button>().onClick.AddListener(() =>
@@ -31,7 +31,7 @@ public class GameFail : MonoBehaviour
         });
         _Btns.Find("AddFiveStepBtn").GetComponent<Button>().onClick.AddListener(() =>
         {
-            GameManager.gameManager.itemReward = new GameManager.ItemReward(AddFiveReward);
+            GameManager.gameManager.itemReward = AddFiveReward;
             GameManager.gameManager.PlayeVideo("fuhuo_video");
         });
     }

@@ -303,7 +303,7 @@ public class GameManager : MonoBehaviour
                 GameData.gameData.CashTixianTimes = 1;
             }
 
-            PlayerPrefs.SetString("LoginTime", System.DateTime.Now.ToString());
+            PlayerPrefs.SetString("LoginTime", DateTime.Now.ToString());
             limitTimes = true;
         }
 
@@ -336,7 +336,7 @@ public class GameManager : MonoBehaviour
     public void ShowTips(string info)
     {
         itemReward = null;
-        gameManager.paperReward = null;
+        paperReward = null;
         ShowVideo = true;
         ShowMessage(info, Color.red, 0.5f);
     }

@@ -14,7 +14,7 @@ public class Eliminate : MonoBehaviour
         set { generateRedPaperMax = value; }
     }
 
-    private UnityEngine.GameObject[] BoosterBallList = new UnityEngine.GameObject[3];
+    private GameObject[] BoosterBallList = new GameObject[3];
     private BornBall bornBall;
     private LevelTarget levelTarget;
     private PropsManager propsManager;
@@ -200,12 +200,12 @@ public class Eliminate : MonoBehaviour
     /// </summary>
     public void initStructure()
     {
-        UnityEngine.GameObject BallParents = new UnityEngine.GameObject("BallParents");
+        GameObject BallParents = new GameObject("BallParents");
         var _Parent = _nowLevel.transform;
         BallParents.transform.SetParent(_Parent);
-        UnityEngine.GameObject BoosterBallParents = new UnityEngine.GameObject("BoosterBallParents");
+        GameObject BoosterBallParents = new GameObject("BoosterBallParents");
         BoosterBallParents.transform.SetParent(_Parent);
-        UnityEngine.GameObject lockBallGroup = new UnityEngine.GameObject("LockBallGroup");
+        GameObject lockBallGroup = new GameObject("LockBallGroup");
         lockBallGroup.transform.SetParent(_Parent);
         _lockBallGroup = lockBallGroup;
 
@@ -237,7 +237,7 @@ public class Eliminate : MonoBehaviour
     /// </summary>
     /// <param name="name"></param>
     /// <returns></returns>
-    public UnityEngine.GameObject GetNodeObject(string name)
+    public GameObject GetNodeObject(string name)
     {
         switch (name)
         {
@@ -410,8 +410,7 @@ public class Eliminate : MonoBehaviour
     IEnumerator Props1Check(Vector2 centerPos)
     {
         GameManager.gameManager.CanClickBall = false;
-        AchieveTask taskAchieve = AchieveTask.UseProps;
-        int taskAchieveHashCode = taskAchieve.GetHashCode();
+        int taskAchieveHashCode = AchieveTask.UseProps.GetHashCode();
         int taskAchieveVal = PlayerPrefs.GetInt("AchieveTask" + taskAchieveHashCode, 0) + 1;
         PlayerPrefs.SetInt("AchieveTask" + taskAchieveHashCode, taskAchieveVal);
         if (PlayerPrefs.GetInt("DailyTask" + DailyTask.UseProps.GetHashCode(), 0) < 3)
@@ -517,8 +516,7 @@ public class Eliminate : MonoBehaviour
     IEnumerator Props2Check(GameObject child)
     {
         GameManager.gameManager.CanClickBall = false;
-        AchieveTask taskAchieve = AchieveTask.UseProps;
-        int taskAchieveHashCode = taskAchieve.GetHashCode();
+        int taskAchieveHashCode = AchieveTask.UseProps.GetHashCode();
         int taskAchieveVal = PlayerPrefs.GetInt("AchieveTask" + taskAchieveHashCode, 0) + 1;
         PlayerPrefs.SetInt("AchieveTask" + taskAchieveHashCode, taskAchieveVal);
         if (PlayerPrefs.GetInt("DailyTask" + DailyTask.UseProps.GetHashCode(), 0) < 3)
@@ -887,10 +885,9 @@ public class Eliminate : MonoBehaviour
         }
         if (isReduce && overCount != 0)
             levelTarget.StepReduce();
-        AchieveTask taskAchieve1 = AchieveTask.CumulativeElimination;
-        int taskAchieveHashCode1 = taskAchieve1.GetHashCode();
-        int taskAchieveVal1 = PlayerPrefs.GetInt("AchieveTask" + taskAchieveHashCode1, 0) + overCount;
-        PlayerPrefs.SetInt("AchieveTask" + taskAchieveHashCode1, taskAchieveVal1);
+        int taskAchieveHashCode = AchieveTask.CumulativeElimination.GetHashCode();
+        int taskAchieveVal = PlayerPrefs.GetInt("AchieveTask" + taskAchieveHashCode, 0) + overCount;
+        PlayerPrefs.SetInt("AchieveTask" + taskAchieveHashCode, taskAchieveVal);
         if (PlayerPrefs.GetInt("DailyTask" + DailyTask.CumulativeElimination.GetHashCode(), 0) < 500)
         {
             int taskDailyHashCode = DailyTask.CumulativeElimination.GetHashCode();
@@ -1151,9 +1148,8 @@ public class Eliminate : MonoBehaviour
             scalePos.x = scalePos.y = scalePos.z = 1.05f;
             size = 2;
         }
-        UnityEngine.GameObject booster = UnityEngine.Object.Instantiate(BoosterBallList[0], clickPos, Quaternion.identity);
-        AchieveTask taskAchieve = AchieveTask.SyntheticSpirit;
-        int taskAchieveHashCode = taskAchieve.GetHashCode();
+        GameObject booster = Instantiate(BoosterBallList[0], clickPos, Quaternion.identity);
+        int taskAchieveHashCode = AchieveTask.SyntheticSpirit.GetHashCode();
         int taskAchieveVal = PlayerPrefs.GetInt("AchieveTask" + taskAchieveHashCode, 0) + 1;
         PlayerPrefs.SetInt("AchieveTask" + taskAchieveHashCode, taskAchieveVal);
 
@@ -1404,8 +1400,7 @@ public class Eliminate : MonoBehaviour
     public void BornNewBooster(Vector3 p_C, int s, GameObject A, GameObject B, List<GameObject> Group)
     {
         GameObject object_C = Instantiate(BoosterBallList[s], p_C, Quaternion.identity);
-        AchieveTask taskAchieve = AchieveTask.SyntheticSpirit;
-        int taskAchieveHashCode = taskAchieve.GetHashCode();
+        int taskAchieveHashCode = AchieveTask.SyntheticSpirit.GetHashCode();
         int taskAchieveVal = PlayerPrefs.GetInt("AchieveTask" + taskAchieveHashCode, 0) + 1;
         PlayerPrefs.SetInt("AchieveTask" + taskAchieveHashCode, taskAchieveVal);
         if (PlayerPrefs.GetInt("DailyTask" + DailyTask.SyntheticRedSpirit.GetHashCode(), 0) < 15)
@@ -1454,8 +1449,7 @@ public class Eliminate : MonoBehaviour
             {
                 if (!control.IsExplosion)
                 {
-                    AchieveTask taskAchieve = AchieveTask.UseSpiritSkill;
-                    int taskAchieveHashCode = taskAchieve.GetHashCode();
+                    int taskAchieveHashCode = AchieveTask.UseSpiritSkill.GetHashCode();
                     int taskAchieveVal = PlayerPrefs.GetInt("AchieveTask" + taskAchieveHashCode, 0) + 1;
                     PlayerPrefs.SetInt("AchieveTask" + taskAchieveHashCode, taskAchieveVal);
                     if (PlayerPrefs.GetInt("DailyTask" + DailyTask.UseSpiritSkill.GetHashCode(), 0) < 8)

@@ -67,7 +67,7 @@ public class ClearBall : MonoBehaviour
                 GameObject go = ball[i];
                 if (go != null)
                 {
-                    SingletonBase<PoolManager>.Instance.GetObj("Effect/BallClear").transform.position = go.transform.position;
+                    PoolManager.Instance.GetObj("Effect/BallClear").transform.position = go.transform.position;
                     GameManager.gameManager.PlaySound(clearClip);
                     Destroy(ball[i]);
                     yield return new WaitForSeconds(0.02f);

@@ -21,7 +21,7 @@ public class BallIconMove : MonoBehaviour
                     startMove = false;
                     _Line.UpdateLockNum();
                     UITitleManger.ballIconList.Remove(gameObject);
-                    SingletonBase<PoolManager>.Instance.PushObj(gameObject.name, gameObject);
+                    PoolManager.Instance.PushObj(gameObject.name, gameObject);
                 }
                 transform.position = Vector3.Lerp(transform.position, targetPos, 4f * Time.deltaTime);
             }
@@ -31,7 +31,7 @@ public class BallIconMove : MonoBehaviour
                 {
                     startMove = false;
                     UITitleManger.ballIconList.Remove(gameObject);
-                    SingletonBase<PoolManager>.Instance.PushObj(gameObject.name, gameObject);
+                    PoolManager.Instance.PushObj(gameObject.name, gameObject);
                 }
                 transform.position = Vector3.Lerp(transform.position, targetPos, 8f * Time.deltaTime);
                 transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.identity, 10f * Time.deltaTime);

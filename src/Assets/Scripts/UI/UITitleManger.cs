@@ -252,8 +252,7 @@ public class UITitleManger : MonoBehaviour
         }
 
         //直接复活
-        string res;
-        res = GameManager.gameManager.GetLevelWindow("sl_hb_video");
+        string res = GameManager.gameManager.GetLevelWindow("sl_hb_video");
         if (res == ""||res==null)
         {
             startLevel = 3;
@@ -514,7 +513,7 @@ public class UITitleManger : MonoBehaviour
         GameManager.gameManager.GameOver = false;
         GameManager.gameManager.CanClickBall = true;
         GameObject go = GameObject.Find("Level_" + GameData.gameData.CurrentLevel + "(Clone)");
-        Destroy(go.transform.gameObject);
+        Destroy(go);
         if (GameData.gameData.CurrentLevel >= 200)
         {
             GameData.gameData.CurrentLevel = 1;
@@ -724,12 +723,12 @@ public class UITitleManger : MonoBehaviour
             if (targetsNum[i] <= 0)
             {
                 _TargetTe[i].gameObject.SetActive(false);
-                _PassImage[i].gameObject.SetActive(true);
+                _PassImage[i].SetActive(true);
             }
             else
             {
                 _TargetTe[i].gameObject.SetActive(true);
-                _PassImage[i].gameObject.SetActive(false);
+                _PassImage[i].SetActive(false);
                 _TargetTe[i].text = targetsNum[i].ToString();
             }
         }

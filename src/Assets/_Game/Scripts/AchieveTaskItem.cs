@@ -79,21 +79,20 @@ public class AchieveTaskItem : MonoBehaviour
     {        
         PlayerPrefs.SetInt("AchieveTaskIsFinish" + id, 0);
         PlayerPrefs.SetInt("AchieveTaskIsReceive" + id, 0);
-        int num = taskNeedNum;
-        taskNeedNum = num + GameData.gameData.achieveTaskInfo[id.ToString()].achievementAddNum;
+        taskNeedNum += GameData.gameData.achieveTaskInfo[id.ToString()].achievementAddNum;
         PlayerPrefs.SetInt("AchieveTaskNeedNum" + id, taskNeedNum);
         _ItemTitleTe.text = GameData.gameData.achieveTaskInfo[id.ToString()].achievementName.Replace("{1}", taskNeedNum.ToString());
         _ProgressSlider.maxValue = taskNeedNum;
         _ProgressSlider.value = PlayerPrefs.GetInt("AchieveTask" + id, 0);
         _ProgressTe.text = PlayerPrefs.GetInt("AchieveTask" + id, 0) + "/" + taskNeedNum;
-        _GoBtnGo.gameObject.SetActive(true);
+        _GoBtnGo.SetActive(true);
         _ReceivedBtn.gameObject.SetActive(false);
         if (PlayerPrefs.GetInt("AchieveTask" + id, 0) >= taskNeedNum)
         {
             PlayerPrefs.SetInt("AchieveTaskIsFinish" + id, 1);
             _ProgressSlider.value = taskNeedNum;
             _ProgressTe.text = PlayerPrefs.GetInt("AchieveTask" + id, 0) + "/" + taskNeedNum;
-            _GoBtnGo.gameObject.SetActive(false);
+            _GoBtnGo.SetActive(false);
             if (PlayerPrefs.GetInt("AchieveTaskIsReceive" + id, 0) == 0)
             {
                 _ReceivedBtn.gameObject.SetActive(true);

@@ -84,7 +84,7 @@ public class DailyTaskItem : MonoBehaviour
         PlayerPrefs.SetInt("DailyTaskIsOver" + id, 1);
         PlayerPrefs.SetInt("TaskIsReceive" + id, 1);
         _ReceivedBtn.gameObject.SetActive(false);
-        _ReceivedTe.gameObject.SetActive(true);
+        _ReceivedTe.SetActive(true);
         gameObject.transform.SetAsLastSibling();
         for (int i = 0; i < rewardNum; i++)
         {

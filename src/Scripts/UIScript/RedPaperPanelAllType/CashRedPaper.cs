@@ -40,17 +40,17 @@ public class CashRedPaper : MonoBehaviour
         switch (redPaperUseType)
         {
             case RedPaperUseType.NewPerson:
-                _BeforeOpening.gameObject.SetActive(true);
+                _BeforeOpening.SetActive(true);
                 _BeforeOpening.transform.DOScale(Vector3.one, .3f).SetAutoKill(true).SetEase(Ease.OutBack);
                 break;
             case RedPaperUseType.Turntable:
-                _BeforeOpening.gameObject.SetActive(true);
+                _BeforeOpening.SetActive(true);
                 _BeforeOpening.transform.DOScale(Vector3.one, .3f).SetAutoKill(true).SetEase(Ease.OutBack);
                 turntableManager = transform.parent.GetComponent<TurntableManager>();
                 Invoke("ActiveCloseBtn", 2f);
                 break;
             case RedPaperUseType.TurntableItem:
-                _BeforeOpening.gameObject.SetActive(true);
+                _BeforeOpening.SetActive(true);
                 _BeforeOpening.transform.DOScale(Vector3.one, .3f).SetAutoKill(true).SetEase(Ease.OutBack);
                 turntableManager = transform.parent.GetComponent<TurntableManager>();
                 Invoke("ActiveCloseBtn", 2f);

@@ -72,7 +72,7 @@ public class DailyRewardManager : MonoBehaviour
         LevelProgress = PlayerPrefs.GetFloat("MyRewardLevel", 0f);
         _VideoBtn.onClick.AddListener(() =>
         {
-            GameManager.gameManager.itemReward = new GameManager.ItemReward(DailyVideoReward);
+            GameManager.gameManager.itemReward = DailyVideoReward;
             GameManager.gameManager.PlayeVideo("bfq_hb_video");
         });
     }
@@ -137,13 +137,11 @@ public class DailyRewardManager : MonoBehaviour
         }
         GameData.gameData.CalSavePercent(GameData.gameData.CheckNoviceProRandom());
         //每日次数+1
-        DailyTask dailyTask = DailyTask.WatchVideos;
-        int dTaskKey = dailyTask.GetHashCode();
+        int dTaskKey = DailyTask.WatchVideos.GetHashCode();
         int todayTaskNum = PlayerPrefs.GetInt("DailyTask" + dTaskKey, 0) + 1;
         PlayerPrefs.SetInt("DailyTask" + dTaskKey, todayTaskNum);
 
-        AchieveTask achieveTask = AchieveTask.WatchVideos;
-        int achieveKey = achieveTask.GetHashCode();
+        int achieveKey = AchieveTask.WatchVideos.GetHashCode();
         int totalTaskNum = PlayerPrefs.GetInt("AchieveTask" + achieveKey, 0) + 1;
         PlayerPrefs.SetInt("AchieveTask" + achieveKey, totalTaskNum);
 
