@@ -352,10 +352,10 @@ public class UITitleManger : MonoBehaviour
             taskItem.transform.Find("GoBtn").GetComponent<Button>().onClick.AddListener(()=> {
                 switch (EventSystem.current.currentSelectedGameObject.transform.parent.GetComponent<DailyTaskItem>().id)
                 {
-                    case 5:
+                    case (int)DailyTask.Turntable:
                         _TurntablePanel.SetActive(true);
                         break;
-                    case 9:
+                    case (int)DailyTask.WatchVideos:
                         _DailyRewardPanel.SetActive(true);
                         break;
                     default:
@@ -372,13 +372,13 @@ public class UITitleManger : MonoBehaviour
             taskItem.transform.Find("GoBtn").GetComponent<Button>().onClick.AddListener(() => {
                 switch (EventSystem.current.currentSelectedGameObject.transform.parent.GetComponent<AchieveTaskItem>().id)
                 {
-                    case 3:
+                    case (int)AchieveTask.Turntable:
                         _TurntablePanel.SetActive(true);
                         break;
-                    case 8:
+                    case (int)AchieveTask.WatchVideos:
                         _DailyRewardPanel.SetActive(true);
                         break;
-                    case 10:
+                    case (int)AchieveTask.Withdraw:
                         _MyWalletPanel.SetActive(true);
                         break;
                     default:

@@ -96,10 +96,10 @@ public class StartSceneManager : MonoBehaviour
                         PoolManager.Instance.Clear();
                         SceneManager.LoadSceneAsync("GameScene");
                         break;
-                    case 5://合并大转盘
+                    case (int)DailyTask.Turntable://合并大转盘
                         _TurntablePanel.SetActive(true);
                         break;
-                    case 9://查看减少广告
+                    case (int)DailyTask.WatchVideos://查看减少广告
                         _DailyRewardPanel.SetActive(true);
                         break;
                 }
@@ -124,13 +124,13 @@ public class StartSceneManager : MonoBehaviour
                         PoolManager.Instance.Clear();
                         SceneManager.LoadSceneAsync("GameScene");
                         break;
-                    case 3://升级转盘
+                    case (int)AchieveTask.Turntable://升级转盘
                         _TurntablePanel.SetActive(true);
                         break;
-                    case 8://添加快速过关
+                    case (int)AchieveTask.WatchVideos://添加快速过关
                         _DailyRewardPanel.SetActive(true);
                         break;
-                    case 10://挑战自己的记录
+                    case (int)AchieveTask.Withdraw://挑战自己的记录
                         _MyWalletPanel.SetActive(true);
                         break;
                 }
@@ -147,12 +147,12 @@ public class StartSceneManager : MonoBehaviour
             string dateStr = DateTime.Today.ToString();
             PlayerPrefs.SetString("NewDay", dateStr);
             //添加成就任务
-            int achOneNum = PlayerPrefs.GetInt("AchieveTask" + 1, 0) + 1;
-            PlayerPrefs.SetInt("AchieveTask" + 1, achOneNum);
+            int achOneNum = PlayerPrefs.GetInt("AchieveTask" + (int)AchieveTask.Login, 0) + 1;
+            PlayerPrefs.SetInt("AchieveTask" + (int)AchieveTask.Login, achOneNum);
             //刷新每日任务
-            PlayerPrefs.SetInt("DailyTaskIsOver" + 1, 0);
-            PlayerPrefs.SetInt("TaskIsFinish" + 1, 1);
-            PlayerPrefs.SetInt("DailyTask" + 1, 1);
+            PlayerPrefs.SetInt("DailyTaskIsOver" + (int)DailyTask.Login, 0);
+            PlayerPrefs.SetInt("TaskIsFinish" + (int)DailyTask.Login, 1);
+            PlayerPrefs.SetInt("DailyTask" + (int)DailyTask.Login, 1);
         }
         bool clickSignInBtn = false;//点击签到判断，签到时禁止点击开始按钮
         //计算存钱罐送钱打开次数

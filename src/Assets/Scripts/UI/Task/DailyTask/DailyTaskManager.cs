@@ -35,7 +35,7 @@ public class DailyTaskManager : MonoBehaviour
                 PlayerPrefs.SetInt("TaskIsReceive" + i, 0);
                 PlayerPrefs.SetInt("DailyTaskIsOver" + i, 0);
             }
-            PlayerPrefs.SetInt("TaskIsFinish" + 1, 1);
+            PlayerPrefs.SetInt("TaskIsFinish" + (int)DailyTask.Login, 1);
             PlayerPrefs.SetString("TaskRefreshTime", DateTime.Today.ToString());
         }
 
