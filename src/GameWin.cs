@@ -17,10 +17,8 @@ public class GameWin : MonoBehaviour
     private Transform _AfterOpening;
     private Button _CloseBtn;
 
-    //1
     private Text _GetMoneyTe;
 
-    //2
     private Text _CurrentProgressTe;
     private Text _PlusProgressTe;
     private Text _CurrentCash;
@@ -60,7 +58,6 @@ public class GameWin : MonoBehaviour
             step = 1;
         }
 
-        //1
         _BeforeOpening.Find("OpenBtn").GetComponent<Button>().onClick.AddListener(() =>
         {
             GameManager.gameManager.itemReward = GameWinReward;
